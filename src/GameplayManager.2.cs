@@ -478,7 +478,7 @@ public partial class GameplayManager : MonoBehaviour {
 						LevelControler.Instance.hitGraphicsPool[i].transform.GetChild(0).GetComponent<Animator>().Play("ObjectCorrectHitRightDown",0,0f);
 					} else if(-4f >= position.x && position.y >= 0f || 0f >= position.x && position.y >= 4.17f) {
 						LevelControler.Instance.hitGraphicsPool[i].transform.GetChild(0).GetComponent<Animator>().Play("ObjectCorrectHitLeftUp",0,0f);
-					} else if(-4f <= position.x && position.y <= 0f || 0f >= position.x && position.y <= -4.17f) {
+					} else if(-4f >= position.x && position.y <= 0f || 0f >= position.x && position.y <= -4.17f) {
 						LevelControler.Instance.hitGraphicsPool[i].transform.GetChild(0).GetComponent<Animator>().Play("ObjectCorrectHitLeftDown",0,0f);
 					} else {
 						LevelControler.Instance.hitGraphicsPool[i].transform.GetChild(0).GetComponent<Animator>().Play("ObjectCorrectHit",0,0f);
@@ -490,7 +490,7 @@ public partial class GameplayManager : MonoBehaviour {
 						LevelControler.Instance.hitGraphicsPool[i].transform.GetChild(0).GetComponent<Animator>().Play("ObjectCorrectHitRightDown",0,0f);
 					} else if(Input.mousePosition.x < Screen.width * 0.3f && Input.mousePosition.y > Screen.height/2 ||  Input.mousePosition.x < Screen.width/2 && Input.mousePosition.y > Screen.height *0.7f) {
 						LevelControler.Instance.hitGraphicsPool[i].transform.GetChild(0).GetComponent<Animator>().Play("ObjectCorrectHitLeftUp",0,0f);
-					} else if(Input.mousePosition.x < Screen.width * 0.7f && Input.mousePosition.y < Screen.height/2 || Input.mousePosition.x < Screen.width/2 && Input.mousePosition.y < Screen.height * 0.3f) {
+					} else if(Input.mousePosition.x < Screen.width * 0.3f && Input.mousePosition.y < Screen.height/2 || Input.mousePosition.x < Screen.width/2 && Input.mousePosition.y < Screen.height * 0.3f) {
 						LevelControler.Instance.hitGraphicsPool[i].transform.GetChild(0).GetComponent<Animator>().Play("ObjectCorrectHitLeftDown",0,0f);
 					} else {
 						LevelControler.Instance.hitGraphicsPool[i].transform.GetChild(0).GetComponent<Animator>().Play("ObjectCorrectHit",0,0f);

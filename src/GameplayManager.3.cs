@@ -105,9 +105,8 @@ public partial class GameplayManager : MonoBehaviour
     {
         if (gamePaused == false)
         {
-            // Here coins must be at least hintCost, yet ShowHint adds hintCost to coins, so
-            // hintCost is used as a negative amount. Mode 4 uses half of it: a hintCost of -20
-            // charges 10.
+            // Coins must be at least hintCost, which ShowHint takes off. Mode 4 uses half of it: a
+            // hintCost of 20 charges 10.
             if (GlobalVariables.coins >= GlobalVariables.hintCost && gameMode != 4)
             {
                 if (LevelControler.Instance.hintHolder.transform.GetChild(0).GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("HintActive") == false)
@@ -278,8 +277,8 @@ public partial class GameplayManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Every non-Amazon path charges coins by adding hintCost, or half of it in mode 4, and saves
-    /// to PlayerPrefs right away. The Amazon path charges no coins at all: it starts a timed refill
+    /// Every non-Amazon path charges coins by taking off hintCost, or half of it in mode 4, and
+    /// saves to PlayerPrefs right away. The Amazon path charges no coins at all: it starts a timed refill
     /// and disables the hint button instead.
     /// </summary>
     public void ShowHint()
@@ -320,15 +319,15 @@ public partial class GameplayManager : MonoBehaviour
                     flashLightHolder.transform.GetChild(0).GetComponent<FlashLightControler>().GoToHintObject();
                 }
                 StartCoroutine("ShowMinusCoinsAnimation");
-                // Mode 4 charges half the cost, using integer division. Example: a hintCost of -15
-                // gives -7.
+                // Mode 4 charges half the cost, using integer division. Example: a hintCost of 15
+                // charges 7.
                 if (gameMode != 4)
                 {
-                    GlobalVariables.coins += GlobalVariables.hintCost;
+                    GlobalVariables.coins -= GlobalVariables.hintCost;
                 }
                 else
                 {
-                    GlobalVariables.coins += (GlobalVariables.hintCost / 2);
+                    GlobalVariables.coins -= (GlobalVariables.hintCost / 2);
 
                 }
                 PlayerPrefs.SetInt("Coins", GlobalVariables.coins);
@@ -383,7 +382,7 @@ public partial class GameplayManager : MonoBehaviour
                 {
 
                     StartCoroutine("ShowMinusCoinsAnimation");
-                    GlobalVariables.coins += GlobalVariables.hintCost;
+                    GlobalVariables.coins -= GlobalVariables.hintCost;
                     PlayerPrefs.SetInt("Coins", GlobalVariables.coins);
                     PlayerPrefs.Save();
                     StopCoroutine("PLayHintButtonAnimation");
@@ -401,7 +400,7 @@ public partial class GameplayManager : MonoBehaviour
                 if(LevelControler.Instance.minusCoinsHolder.activeInHierarchy == false && cardGamePanelHolder.GetComponent<MemoryGameManager>().numberOfPairs > MemoryGameManager.hits && MemoryGameManager.clickedCards.Count < 2)
                 {
                     StartCoroutine("ShowMinusCoinsAnimation");
-                    GlobalVariables.coins += GlobalVariables.hintCost;
+                    GlobalVariables.coins -= GlobalVariables.hintCost;
                     PlayerPrefs.SetInt("Coins", GlobalVariables.coins);
                     PlayerPrefs.Save();
                     StopCoroutine("PLayHintButtonAnimation");

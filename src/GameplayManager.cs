@@ -12,7 +12,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
 using System;
-using UnityStandardAssets.ImageEffects;
 
 public partial class GameplayManager : MonoBehaviour
 {

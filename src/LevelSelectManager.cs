@@ -786,6 +786,8 @@ public class LevelSelectManager : MonoBehaviour {
 					LevelSelectControler.Instance.clickBlocker.SetActive(true);
 					GlobalVariables.selectedLevel = levelIndex;
 					selectedLevel = levelIndex;
+					GlobalVariables.gameMode = GlobalVariables.levelTypes[GlobalVariables.selectedWorld][GlobalVariables.selectedLevel];
+					GlobalVariables.locationIndex = GlobalVariables.levelLocations[GlobalVariables.selectedWorld][GlobalVariables.selectedLevel];
 					if (!GlobalVariables.alreadyEnteredLevelSelectPhase) {
 						GlobalVariables.alreadyEnteredLevelSelectPhase = true;
 					}
