@@ -56,6 +56,8 @@ public class AssetBundleManager : MonoBehaviour {
 	void ShowNoInternetPopup () {
 		// The gameplay scene has no such popup: there the level simply stays.
 		if (InLevelSelect ()) {
+			// The level pick blocked clicks; lift that so the popup and the level list answer again.
+			LevelSelectControler.Instance.clickBlocker.SetActive (false);
 			LevelSelectControler.Instance.menuManager.ShowPopUpMenu (LevelSelectControler.Instance.noInternetPopup);
 		}
 	}

@@ -27,12 +27,13 @@ public class CameraZoom : MonoBehaviour {
 		if (gameplay == null) {
 			return;
 		}
+		if (!gameplay.isZooming && !gameplay.isZoomedIn && afterZoomOut == null) {
+			// At rest in the full view, which the level may have set: nothing to ease.
+			normalSize = targetSize = zoomCamera.orthographicSize;
+			normalPosition = targetPosition = transform.position;
+		}
 		float scroll = Input.GetAxis ("Mouse ScrollWheel");
 		if (scroll != 0 && GameplayManager.gameStarted && !GameplayManager.gamePaused && afterZoomOut == null) {
-			if (!gameplay.isZooming && !gameplay.isZoomedIn) {
-				normalSize = zoomCamera.orthographicSize;
-				normalPosition = transform.position;
-			}
 			if (scroll > 0) {
 				// The zoomed view stays inside the full view.
 				targetSize = normalSize * zoomFactor;

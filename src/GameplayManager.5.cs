@@ -127,10 +127,15 @@ public partial class GameplayManager : MonoBehaviour {
 
 	/// <summary>
 	/// Places a UI element of the screen-sized canvas over a point of the world, as the main camera
-	/// shows it.
+	/// shows it. In scene-parts mode the hit effect and the hint go over a part, itself a UI element
+	/// of that canvas whose position is already a screen point; only the miss effect comes with a
+	/// point of the world there.
 	/// </summary>
 	public void SetObjectPositionToCanvasPosition (GameObject uiObject, Vector3 worldPosition) {
 		Vector3 screenPosition = Camera.main.WorldToScreenPoint (worldPosition);
+		if (gameMode == (int)Modes.sceneParts && !LevelControler.Instance.missGraphicsPool.Contains (uiObject)) {
+			screenPosition = worldPosition;
+		}
 		uiObject.GetComponent<RectTransform> ().anchoredPosition = new Vector2 (screenPosition.x - Screen.width / 2f, screenPosition.y - Screen.height / 2f);
 	}
 

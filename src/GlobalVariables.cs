@@ -94,6 +94,8 @@ public class GlobalVariables : MonoBehaviour {
 		playWorldUnlockedOnStart = false;
 		playLoadingDepartAnimation = false;
 		alreadyEnteredLevelSelectPhase = false;
+		// No store answers here, so ad removal is never bought.
+		removeAdsBought = false;
 
 		LoadGameData ();
 		LoadProgress ();

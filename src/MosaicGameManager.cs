@@ -3,8 +3,8 @@ using System.Collections.Generic;
 
 /// <summary>
 /// The mosaic game, on the mosaic panel: its children are the pieces, child i belonging in slot i.
-/// StartGame shuffles them; a piece's button calls PieceClicked with the piece's number, and two
-/// pieces pressed one after the other swap places.
+/// StartGame shuffles them; a piece's button calls PieceClicked with the piece's number (the one of
+/// slot i is i + 1, as it shows), and two pieces pressed one after the other swap places.
 /// </summary>
 public class MosaicGameManager : MonoBehaviour {
 
@@ -52,8 +52,9 @@ public class MosaicGameManager : MonoBehaviour {
 		}
 	}
 
-	public void PieceClicked (int piece) {
-		if (!gameStarted || !GameplayManager.gameStarted || GameplayManager.gamePaused) {
+	public void PieceClicked (int number) {
+		int piece = number - 1;
+		if (!gameStarted || !GameplayManager.gameStarted || GameplayManager.gamePaused || piece < 0 || piece >= pieces.Count) {
 			return;
 		}
 		if (selectedPiece == -1) {
@@ -86,7 +87,9 @@ public class MosaicGameManager : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Puts one misplaced piece in its slot, swapping it with the piece there.
+	/// Puts one misplaced piece in its slot, swapping it with the piece there. That ends the hint
+	/// at once, so the hint marker goes back to idle, as it does when a hinted object is found, and
+	/// the next hint can be given.
 	/// </summary>
 	public void ShowHint () {
 		List<int> misplaced = new List<int>();
@@ -98,6 +101,7 @@ public class MosaicGameManager : MonoBehaviour {
 		int piece = misplaced[Random.Range (0, misplaced.Count)];
 		selectedPiece = -1;
 		SwapPieces (piece, System.Array.IndexOf (slotOfPiece, piece));
+		LevelControler.Instance.hintHolder.transform.GetChild (0).GetComponent<Animator> ().Play ("HintIdle", 0, 0f);
 	}
 
 	void FinishGame () {

@@ -11,7 +11,7 @@ using static SceneBuilder;
 public static class LevelScene {
 
 	public static readonly string[] HiddenObjectNames = { "Apple", "Book", "Candle", "Clock", "Compass", "Crown", "Feather", "Globe", "Hammer", "Kettle",
-		"Key", "Lamp", "Lantern", "Mirror", "Mushroom", "Pipe", "Ring", "Scissors", "Shell", "Umbrella" };
+		"Key", "Lamp", "Lantern", "Mirror", "Mushroom", "Pipe", "Ring", "Scissors", "Shell", "Umbrella", "Anchor", "Bell", "Bottle", "Brush", "Cup", "Dice", "Fan", "Flower" };
 
 	public static void Build () {
 		Scenes.BuildEventSystem ();
@@ -86,17 +86,22 @@ public static class LevelScene {
 			controler.soundOffIcon = Obj ("SoundOffIcon", gameplayPanel, SoundManager.soundOn == 0),
 			controler.musicOffIcon = Obj ("MusicOffIcon", gameplayPanel, SoundManager.musicOn == 0),
 		};
-		FillFields (controler, gameplayPanel, ("pause", pausePanel), ("findTheDifference", controler.findTheDifferenceFrameHolder),
-			("gameOver", controler.levelFinishedPanel), ("levelFinished", controler.levelFinishedPanel), ("videoAvailable", controler.watchVideoPanel),
-			("videoUnavailable", videoUnavailable), ("shop", controler.shopPopup), ("removeAds", controler.shopPopup), ("rate", controler.ratePopup),
-			("downloading", controler.downloadingPopup), ("readyText", gameplayPanel), ("goText", gameplayPanel));
-
+		// Set before FillFields, which would otherwise fill these with blank objects.
 		GameObject storyCanvas = controler.storyCanvas = Obj ("StoryCanvas");
 		TextObj ("StoryText", storyCanvas, "Story");
 		Obj ("StoryContinueButton", storyCanvas).AddComponent<Button> ();
 		controler.mosaicGamePanelHolder = BuildMosaic ();
 		controler.hiddenObjectInterfacePrefab = BuildHiddenObjectRowPrefab ();
 		controler.scenePartPrefab = BuildScenePartPrefab ();
+		FillFields (controler, gameplayPanel, ("pause", pausePanel), ("findTheDifference", controler.findTheDifferenceFrameHolder),
+			("gameOver", controler.levelFinishedPanel), ("levelFinished", controler.levelFinishedPanel), ("videoAvailable", controler.watchVideoPanel),
+			("videoUnavailable", videoUnavailable), ("shop", controler.shopPopup), ("removeAds", controler.shopPopup), ("rate", controler.ratePopup),
+			("downloading", controler.downloadingPopup), ("readyText", gameplayPanel), ("goText", gameplayPanel));
+		// The rate stars show unlit until the player picks one.
+		foreach (Image star in controler.rateStarImagesFrom1to5) {
+			star.color = Color.gray;
+		}
+
 		GameObject cardGamePanel = BuildCardGame (controler.memoryGameInterfaceHolder);
 
 		GameplayManager gameplayManager = Obj ("GameplayManager").AddComponent<GameplayManager> ();
@@ -109,13 +114,15 @@ public static class LevelScene {
 	}
 
 	/// <summary>
-	/// Twenty hidden objects in four columns of five: sprites on all, silhouettes on most, idle
+	/// Twenty-eight hidden objects in four columns of seven, fourteen on each side of the middle, so
+	/// that find the difference, whose camera may move up to a quarter of the screen to a side, sees
+	/// the fourteen objects of its highest difficulty: sprites on all, silhouettes on most, idle
 	/// sounds on a few and click sounds on a few others.
 	/// </summary>
 	static void BuildHiddenObject (string name, int index, GameObject holder) {
 		GameObject hiddenObject = Obj (name, holder, false);
-		float[] columns = { -3.8f, -1.9f, 1.9f, 3.8f };
-		hiddenObject.transform.localPosition = new Vector3 (columns[index % 4], 3.6f - 1.8f * (index / 4), 0f);
+		float[] columns = { -3.6f, -1.2f, 1.2f, 3.6f };
+		hiddenObject.transform.localPosition = new Vector3 (columns[index % 4], 4.05f - 1.35f * (index / 4), 0f);
 		ObjectProperties properties = hiddenObject.AddComponent<ObjectProperties> ();
 		properties.objectName = name;
 		properties.translation = name;
@@ -135,7 +142,10 @@ public static class LevelScene {
 		sprite.AddComponent<BoxCollider2D> ().size = new Vector2 (1f, 1f);
 		sprite.GetComponent<BoxCollider2D> ().enabled = false;
 		Obj ("Pivot", animationHolder);
-		Sound ("AudioHolder", animationHolder);
+		AudioSource audioHolder = Sound ("AudioHolder", animationHolder);
+		if (properties.soundIdle != null) {
+			audioHolder.clip = properties.soundIdle;
+		}
 		Obj ("ParticlesHolder", animationHolder).AddComponent<ParticleSystem> ();
 		hiddenObject.SetActive (true);
 	}
@@ -143,8 +153,9 @@ public static class LevelScene {
 	static GameObject HintMarkers (string name, GameObject parent) {
 		GameObject holder = Obj (name, parent);
 		holder.GetComponent<RectTransform> ().anchoredPosition = new Vector2 (-2200f, 0f);
-		Animated ("HintArrow", holder);
-		Animated ("HintCircle", holder, false);
+		// The markers animate themselves: the hint code plays child 0's Animator.
+		Obj ("HintArrow", holder).AddComponent<Animator> ();
+		Obj ("HintCircle", holder, false).AddComponent<Animator> ();
 		return holder;
 	}
 

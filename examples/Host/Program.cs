@@ -27,6 +27,8 @@ public static class Program {
 				Console.WriteLine ("error: " + e.Message);
 			}
 		}
+		// The game ends as Unity ends it: the PlayerPrefs are written.
+		PlayerPrefs.Save ();
 		return 0;
 	}
 }

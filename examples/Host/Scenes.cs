@@ -139,9 +139,20 @@ public static class Scenes {
 			("removeAds", shop), ("pleaseUpdate", controler.pleaseUpdateGamePopup), ("dailyReward", dailyReward),
 			("coinsNumber", topBar), ("plusCoins", controler.plusCoinsHolder));
 
+		// The rate popup's stars start grey: a rating tints the chosen ones white.
+		foreach (Image star in controler.rateStarImagesFrom1to5) {
+			star.color = new Color (0.46f, 0.46f, 0.46f);
+		}
+
 		Obj ("LevelSelectManager", canvas).AddComponent<LevelSelectManager> ();
-		// The level select opens from the main menu, once its lists are set up.
-		levelSelect.SetActive (false);
+		// The level select opens from the main menu, once its lists are set up; back from a level
+		// it stays open, where a pending unlock plays.
+		if (GlobalVariables.alreadyEnteredLevelSelectPhase) {
+			mainMenu.SetActive (false);
+			menuManager.currentMenu = levelSelect;
+		} else {
+			levelSelect.SetActive (false);
+		}
 	}
 
 	/// <summary>
@@ -168,9 +179,12 @@ public static class Scenes {
 			GameObject levelList = Obj ("World" + w + "ScrollRect", levelLists, false);
 			levelList.AddComponent<ScrollRect> ();
 			GameObject levels = Obj ("ScrollObjectHolder", levelList);
-			GameObject nativeAd = Obj ("NativeAdHolder", levels);
-			nativeAd.AddComponent<FacebookNativeAd> ();
-			TextObj ("ActionText", Obj ("ButtonInstall", Obj ("ZenvirixAd", nativeAd)));
+			// The native ad is the list's first element while ads show (not on Amazon, not once removed).
+			if (!GlobalVariables.isAmazon && !GlobalVariables.removeAdsBought) {
+				GameObject nativeAd = Obj ("NativeAdHolder", levels);
+				nativeAd.AddComponent<FacebookNativeAd> ();
+				TextObj ("ActionText", Obj ("ButtonInstall", Obj ("ZenvirixAd", nativeAd)));
+			}
 			for (int l = 1; l <= 4; l++) {
 				GameObject level = Obj ("Level" + l, levels);
 				level.transform.localPosition = new Vector3 (l * 500, 0, 0);

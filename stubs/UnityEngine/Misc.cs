@@ -291,6 +291,8 @@ namespace UnityEngine
 
         public static void Quit()
         {
+            // As Unity, quitting writes the PlayerPrefs.
+            PlayerPrefs.Save();
             EngineHost.QuitRequested = true;
             Debug.Log("Application.Quit");
         }
