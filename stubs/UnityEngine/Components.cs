@@ -23,11 +23,7 @@ namespace UnityEngine
         {
         }
 
-        public Transform parent
-        {
-            get => parentTransform;
-            set => SetParent(value, true);
-        }
+        public Transform parent => parentTransform;
 
         public void SetParent(Transform parent)
         {
@@ -38,19 +34,6 @@ namespace UnityEngine
         {
             gameObject.Check();
             Engine.SetParent(this, parent, worldPositionStays);
-        }
-
-        public Transform root
-        {
-            get
-            {
-                Transform t = this;
-                while (t.parentTransform != null)
-                {
-                    t = t.parentTransform;
-                }
-                return t;
-            }
         }
 
         public int childCount => children.Count;
@@ -104,15 +87,6 @@ namespace UnityEngine
             return false;
         }
 
-        public int GetSiblingIndex()
-        {
-            if (parentTransform != null)
-            {
-                return parentTransform.children.IndexOf(this);
-            }
-            return Math.Max(0, Engine.Roots.IndexOf(go));
-        }
-
         public void SetSiblingIndex(int index)
         {
             if (parentTransform != null)
@@ -141,12 +115,6 @@ namespace UnityEngine
         {
             get => localPositionValue;
             set => localPositionValue = value;
-        }
-
-        public Quaternion localRotation
-        {
-            get => localRotationValue;
-            set => localRotationValue = value;
         }
 
         public Vector3 localScale
@@ -186,27 +154,6 @@ namespace UnityEngine
 
         public Vector3 lossyScale => parentTransform == null ? localScaleValue : Vector3.Scale(parentTransform.lossyScale, localScaleValue);
 
-        public Vector3 eulerAngles
-        {
-            get => rotation.eulerAngles;
-            set => rotation = Quaternion.Euler(value);
-        }
-
-        public Vector3 localEulerAngles
-        {
-            get => localRotationValue.eulerAngles;
-            set => localRotationValue = Quaternion.Euler(value);
-        }
-
-        public Vector3 TransformPoint(Vector3 point) => position + Vector3.Scale(point, lossyScale);
-
-        public Vector3 InverseTransformPoint(Vector3 point)
-        {
-            Vector3 offset = point - position;
-            Vector3 scale = lossyScale;
-            return new Vector3(Engine.Divide(offset.x, scale.x), Engine.Divide(offset.y, scale.y), Engine.Divide(offset.z, scale.z));
-        }
-
         /// <summary>The children, by index as Unity does (live, not a copy).</summary>
         public IEnumerator GetEnumerator()
         {
@@ -218,14 +165,12 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// Every transform is one. Anchors and pivot sit at the centre unless set, so the anchored
-    /// position is the local position's x and y.
+    /// Every transform is one. Anchors and pivot sit at the centre, so the anchored position is the
+    /// local position's x and y.
     /// </summary>
     public sealed class RectTransform : Transform
     {
         internal Vector2 sizeDeltaValue = new Vector2(100f, 100f);
-        internal Vector2 anchorMinValue = new Vector2(0.5f, 0.5f);
-        internal Vector2 anchorMaxValue = new Vector2(0.5f, 0.5f);
         internal Vector2 pivotValue = new Vector2(0.5f, 0.5f);
 
         internal RectTransform()
@@ -242,24 +187,6 @@ namespace UnityEngine
         {
             get => sizeDeltaValue;
             set => sizeDeltaValue = value;
-        }
-
-        public Vector2 anchorMin
-        {
-            get => anchorMinValue;
-            set => anchorMinValue = value;
-        }
-
-        public Vector2 anchorMax
-        {
-            get => anchorMaxValue;
-            set => anchorMaxValue = value;
-        }
-
-        public Vector2 pivot
-        {
-            get => pivotValue;
-            set => pivotValue = value;
         }
 
         public Vector2 offsetMin
@@ -283,8 +210,6 @@ namespace UnityEngine
                 anchoredPosition = min + Vector2.Scale(sizeDeltaValue, pivotValue);
             }
         }
-
-        public Rect rect => new Rect(-pivotValue.x * sizeDeltaValue.x, -pivotValue.y * sizeDeltaValue.y, sizeDeltaValue.x, sizeDeltaValue.y);
     }
 
     /// <summary>
@@ -297,9 +222,6 @@ namespace UnityEngine
         public float orthographicSize = 5f;
         public Rect rect = new Rect(0f, 0f, 1f, 1f);
         public RenderTexture targetTexture;
-        public float depth;
-        public int cullingMask = -1;
-        public Color backgroundColor = Color.black;
 
         /// <summary>The first enabled camera tagged "MainCamera" on an active object.</summary>
         public static Camera main
@@ -318,10 +240,6 @@ namespace UnityEngine
         }
 
         public float aspect => (rect.width * Screen.width) / (rect.height * Screen.height);
-
-        public int pixelWidth => (int)(rect.width * Screen.width);
-
-        public int pixelHeight => (int)(rect.height * Screen.height);
 
         public Vector3 ScreenToViewportPoint(Vector3 position)
         {
@@ -354,7 +272,6 @@ namespace UnityEngine
     public class Collider2D : Behaviour
     {
         public Vector2 offset;
-        public bool isTrigger;
 
         internal Vector2 WorldCenter
         {
@@ -383,26 +300,10 @@ namespace UnityEngine
         }
     }
 
-    public sealed class CircleCollider2D : Collider2D
-    {
-        public float radius = 0.5f;
-
-        public override bool OverlapPoint(Vector2 point)
-        {
-            Vector3 scale = transform.lossyScale;
-            float r = radius * Math.Max(Math.Abs(scale.x), Math.Abs(scale.y));
-            return (point - WorldCenter).sqrMagnitude <= r * r;
-        }
-    }
-
     public struct RaycastHit2D
     {
         public Collider2D collider { get; internal set; }
-        public Vector2 point { get; internal set; }
-        public float distance { get; internal set; }
         public Transform transform => collider != null ? collider.transform : null;
-
-        public static implicit operator bool(RaycastHit2D hit) => hit.collider != null;
     }
 
     /// <summary>
@@ -423,27 +324,9 @@ namespace UnityEngine
                 }
             }
             return found.OrderBy(f => f.z).ThenBy(f => f.order)
-                .Select(f => new RaycastHit2D { collider = f.collider, point = origin, distance = 0f })
+                .Select(f => new RaycastHit2D { collider = f.collider })
                 .ToArray();
         }
-
-        public static RaycastHit2D[] RaycastAll(Vector2 origin, Vector2 direction, float distance) => RaycastAll(origin, direction);
-
-        public static RaycastHit2D[] RaycastAll(Vector2 origin, Vector2 direction, float distance, int layerMask) => RaycastAll(origin, direction);
-
-        public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction)
-        {
-            RaycastHit2D[] hits = RaycastAll(origin, direction);
-            return hits.Length > 0 ? hits[0] : default;
-        }
-
-        public static Collider2D OverlapPoint(Vector2 point)
-        {
-            RaycastHit2D[] hits = RaycastAll(point, Vector2.zero);
-            return hits.Length > 0 ? hits[0].collider : null;
-        }
-
-        public static Collider2D[] OverlapPointAll(Vector2 point) => RaycastAll(point, Vector2.zero).Select(h => h.collider).ToArray();
     }
 
     public struct AnimatorStateInfo
@@ -451,12 +334,6 @@ namespace UnityEngine
         internal string stateName;
 
         public bool IsName(string name) => name == stateName || name == "Base Layer." + stateName;
-
-        public float normalizedTime { get; internal set; }
-
-        public int shortNameHash => Animator.StringToHash(stateName);
-
-        public int fullPathHash => Animator.StringToHash("Base Layer." + stateName);
     }
 
     /// <summary>
@@ -465,9 +342,6 @@ namespace UnityEngine
     public sealed class Animator : Behaviour
     {
         [NotCopied] string state = "Empty";
-        [NotCopied] float stateTime;
-        [NotCopied] readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
-        public float speed = 1f;
 
         /// <summary>The state last played, for the host's printout.</summary>
         public string CurrentState => state;
@@ -475,77 +349,17 @@ namespace UnityEngine
         public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity)
         {
             state = stateName;
-            stateTime = float.IsNegativeInfinity(normalizedTime) ? 0f : normalizedTime;
-        }
-
-        public void CrossFade(string stateName, float normalizedTransitionDuration, int layer = -1, float normalizedTimeOffset = float.NegativeInfinity)
-        {
-            Play(stateName, layer, normalizedTimeOffset);
         }
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
         {
-            return new AnimatorStateInfo { stateName = state, normalizedTime = stateTime };
-        }
-
-        public void SetTrigger(string name)
-        {
-            parameters[name] = true;
-        }
-
-        public void ResetTrigger(string name)
-        {
-            parameters.Remove(name);
-        }
-
-        public void SetBool(string name, bool value)
-        {
-            parameters[name] = value;
-        }
-
-        public bool GetBool(string name) => parameters.TryGetValue(name, out object value) && value is bool b && b;
-
-        public void SetInteger(string name, int value)
-        {
-            parameters[name] = value;
-        }
-
-        public int GetInteger(string name) => parameters.TryGetValue(name, out object value) && value is int i ? i : 0;
-
-        public void SetFloat(string name, float value)
-        {
-            parameters[name] = value;
-        }
-
-        public float GetFloat(string name) => parameters.TryGetValue(name, out object value) && value is float f ? f : 0f;
-
-        public static int StringToHash(string name)
-        {
-            unchecked
-            {
-                int hash = (int)2166136261;
-                foreach (char c in name ?? "")
-                {
-                    hash = (hash ^ c) * 16777619;
-                }
-                return hash;
-            }
+            return new AnimatorStateInfo { stateName = state };
         }
     }
 
-    public class Renderer : Component
-    {
-        public bool enabled = true;
-        public int sortingOrder;
-        public string sortingLayerName = "Default";
-    }
-
-    public sealed class SpriteRenderer : Renderer
+    public sealed class SpriteRenderer : Component
     {
         public Sprite sprite;
-        public Color color = Color.white;
-        public bool flipX;
-        public bool flipY;
     }
 
     /// <summary>Clips are silent and never end by themselves: a source plays from Play until Stop.</summary>
@@ -553,10 +367,6 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public bool loop;
-        public float volume = 1f;
-        public float pitch = 1f;
-        public bool mute;
-        public bool playOnAwake;
         [NotCopied] internal bool playing;
         [NotCopied] internal float startTime;
 
@@ -573,44 +383,11 @@ namespace UnityEngine
         {
             playing = false;
         }
-
-        public void Pause()
-        {
-            playing = false;
-        }
-
-        public void UnPause()
-        {
-            Play();
-        }
-
-        public void PlayOneShot(AudioClip clip, float volumeScale = 1f)
-        {
-        }
     }
 
     public sealed class ParticleSystem : Component
     {
-        [NotCopied] internal bool playing;
-
-        public bool isPlaying => playing;
-
         public void Play()
-        {
-            playing = true;
-        }
-
-        public void Play(bool withChildren)
-        {
-            playing = true;
-        }
-
-        public void Stop()
-        {
-            playing = false;
-        }
-
-        public void Clear()
         {
         }
     }

@@ -34,7 +34,6 @@ namespace UnityEngine
         internal static int NextInstanceId;
         internal static int Frame;
         internal static double Now;
-        internal static double SceneLoadTime;
         internal static string ActiveSceneName = "";
         internal static string PendingScene;
 
@@ -175,16 +174,6 @@ namespace UnityEngine
                 Console.WriteLine("Can't add component '" + type.Name + "' to " + go.nameValue + " because such a component is already added to the game object!");
                 return null;
             }
-            foreach (RequireComponent requirement in type.GetCustomAttributes(typeof(RequireComponent), true))
-            {
-                foreach (Type required in new[] { requirement.m_Type0, requirement.m_Type1, requirement.m_Type2 })
-                {
-                    if (required != null && go.GetComponent(required) == null)
-                    {
-                        AddComponent(go, required);
-                    }
-                }
-            }
             Component c = CreateComponent(type);
             c.go = go;
             go.components.Add(c);
@@ -285,10 +274,6 @@ namespace UnityEngine
             {
                 source.playing = false;
             }
-            else if (c is ParticleSystem particles)
-            {
-                particles.playing = false;
-            }
         }
 
         internal static void EnabledChanged(Behaviour behaviour)
@@ -304,24 +289,6 @@ namespace UnityEngine
             if (!behaviour.enabled)
             {
                 StopPlaying(behaviour);
-            }
-        }
-
-        internal static IEnumerable<Object> LiveObjectsOfType(Type type)
-        {
-            foreach (GameObject go in AllGameObjects.ToArray())
-            {
-                if (go.live && type.IsInstanceOfType(go))
-                {
-                    yield return go;
-                }
-            }
-            foreach (Component c in Components.ToArray())
-            {
-                if (!c.destroyed && c.go.live && type.IsInstanceOfType(c) && (!(c is Behaviour b) || b.enabled))
-                {
-                    yield return c;
-                }
             }
         }
 
@@ -689,11 +656,6 @@ namespace UnityEngine
             Invokes.RemoveAll(e => e.cancelled);
         }
 
-        internal static bool IsInvoking(MonoBehaviour owner, string methodName)
-        {
-            return Invokes.Exists(e => !e.cancelled && ReferenceEquals(e.owner, owner) && (methodName == null || e.methodName == methodName));
-        }
-
         internal static void RunInvokes()
         {
             foreach (InvokeEntry entry in Invokes.ToArray())
@@ -841,7 +803,6 @@ namespace UnityEngine
                 PendingDestroys.RemoveAll(p => p.target.destroyed);
             }
             ActiveSceneName = name;
-            SceneLoadTime = Now;
             if (SceneBuilders.TryGetValue(name, out Action builder))
             {
                 try
@@ -1061,7 +1022,6 @@ namespace UnityEngine
             PendingScene = null;
             Frame = 0;
             Now = 0;
-            SceneLoadTime = 0;
         }
     }
 }

@@ -85,7 +85,7 @@ namespace UnityEngine
             Input.FeedMouseUp(new Vector3(x, y, 0f));
         }
 
-        /// <summary>Presses the key for the next frame (GetKeyDown and GetKey are true in it).</summary>
+        /// <summary>Presses the key for the next frame (GetKeyDown is true in it).</summary>
         public static void KeyDown(KeyCode key)
         {
             Input.FeedKey(key);
@@ -144,7 +144,6 @@ namespace UnityEngine
         {
             Engine.ResetAll();
             Time.deltaTime = 0f;
-            Time.timeScale = 1f;
             Screen.width = 1920;
             Screen.height = 1080;
             Input.ResetAll();

@@ -47,10 +47,6 @@ namespace UnityEngine
             set => nameValue = value;
         }
 
-        public int GetInstanceID() => instanceId;
-
-        internal bool Alive => !destroyed;
-
         public static bool operator ==(Object x, Object y)
         {
             bool xNull = ReferenceEquals(x, null) || x.destroyed;
@@ -92,19 +88,14 @@ namespace UnityEngine
             return copy;
         }
 
-        /// <summary>Removes the object at the end of the current frame (or after t seconds).</summary>
+        /// <summary>Removes the object at the end of the current frame.</summary>
         public static void Destroy(Object obj)
-        {
-            Destroy(obj, 0f);
-        }
-
-        public static void Destroy(Object obj, float t)
         {
             if (ReferenceEquals(obj, null) || obj.destroyed)
             {
                 return;
             }
-            Engine.QueueDestroy(obj, t);
+            Engine.QueueDestroy(obj, 0f);
         }
 
         public static void DestroyImmediate(Object obj)
@@ -114,11 +105,6 @@ namespace UnityEngine
                 return;
             }
             Engine.DestroyNow(obj);
-        }
-
-        public static void DestroyImmediate(Object obj, bool allowDestroyingAssets)
-        {
-            DestroyImmediate(obj);
         }
 
         public static void DontDestroyOnLoad(Object target)
@@ -136,44 +122,9 @@ namespace UnityEngine
             root.go.dontDestroyOnLoad = true;
         }
 
-        public static Object Instantiate(Object original) => Engine.Clone(original, null, null, null, false);
-
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Engine.Clone(original, position, rotation, null, false);
-
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) => Engine.Clone(original, position, rotation, parent, true);
-
-        public static Object Instantiate(Object original, Transform parent) => Engine.Clone(original, null, null, parent, false);
-
-        public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace) => Engine.Clone(original, null, null, parent, instantiateInWorldSpace);
-
         public static T Instantiate<T>(T original) where T : Object => (T)Engine.Clone(original, null, null, null, false);
 
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Engine.Clone(original, position, rotation, null, false);
-
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => (T)Engine.Clone(original, position, rotation, parent, true);
-
-        public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Engine.Clone(original, null, null, parent, false);
-
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object => (T)Engine.Clone(original, null, null, parent, worldPositionStays);
-
-        public static T FindObjectOfType<T>() where T : Object
-        {
-            foreach (Object item in Engine.LiveObjectsOfType(typeof(T)))
-            {
-                return (T)item;
-            }
-            return null;
-        }
-
-        public static T[] FindObjectsOfType<T>() where T : Object
-        {
-            List<T> found = new List<T>();
-            foreach (Object item in Engine.LiveObjectsOfType(typeof(T)))
-            {
-                found.Add((T)item);
-            }
-            return found.ToArray();
-        }
     }
 
     /// <summary>An object of the scene: a tree node (its transform) holding components.</summary>
@@ -188,22 +139,10 @@ namespace UnityEngine
         [NotCopied] internal string tagValue = "Untagged";
         [NotCopied] internal int layerValue;
 
-        public GameObject() : this("New Game Object")
-        {
-        }
-
         public GameObject(string name)
         {
             nameValue = name;
             Engine.RegisterGameObject(this, false);
-        }
-
-        public GameObject(string name, params Type[] components) : this(name)
-        {
-            foreach (Type type in components)
-            {
-                AddComponent(type);
-            }
         }
 
         internal GameObject(string name, bool outside)
@@ -259,8 +198,6 @@ namespace UnityEngine
             get => tagValue;
             set => tagValue = value ?? "Untagged";
         }
-
-        public bool CompareTag(string tag) => tagValue == tag;
 
         public void SetActive(bool value)
         {
@@ -319,92 +256,6 @@ namespace UnityEngine
                 }
             }
             return found.ToArray();
-        }
-
-        public Component[] GetComponents(Type type)
-        {
-            Check();
-            List<Component> found = new List<Component>();
-            foreach (Component c in components)
-            {
-                if (!c.destroyed && type.IsInstanceOfType(c))
-                {
-                    found.Add(c);
-                }
-            }
-            return found.ToArray();
-        }
-
-        public T GetComponentInChildren<T>() => GetComponentInChildren<T>(false);
-
-        public T GetComponentInChildren<T>(bool includeInactive)
-        {
-            T[] all = GetComponentsInChildren<T>(includeInactive);
-            return all.Length > 0 ? all[0] : default;
-        }
-
-        public T[] GetComponentsInChildren<T>() => GetComponentsInChildren<T>(false);
-
-        public T[] GetComponentsInChildren<T>(bool includeInactive)
-        {
-            Check();
-            List<T> found = new List<T>();
-            CollectInChildren(this, includeInactive, found);
-            return found.ToArray();
-        }
-
-        static void CollectInChildren<T>(GameObject go, bool includeInactive, List<T> found)
-        {
-            if (!includeInactive && !go.activeInHierarchy)
-            {
-                return;
-            }
-            foreach (Component c in go.components)
-            {
-                if (!c.destroyed && c is T item)
-                {
-                    found.Add(item);
-                }
-            }
-            foreach (Transform child in go.tr.children)
-            {
-                CollectInChildren(child.go, includeInactive, found);
-            }
-        }
-
-        public T GetComponentInParent<T>()
-        {
-            Check();
-            for (Transform t = tr; t != null; t = t.parentTransform)
-            {
-                if (t.go.activeInHierarchy)
-                {
-                    foreach (Component c in t.go.components)
-                    {
-                        if (!c.destroyed && c is T item)
-                        {
-                            return item;
-                        }
-                    }
-                }
-            }
-            return default;
-        }
-
-        /// <summary>Calls the method of that name on every script of the object.</summary>
-        public void SendMessage(string methodName, object value = null)
-        {
-            Check();
-            foreach (Component c in components.ToArray())
-            {
-                if (c is MonoBehaviour mb && !mb.destroyed)
-                {
-                    if (!Engine.SendMessage(mb, methodName, value == null ? Array.Empty<object>() : new[] { value }))
-                    {
-                        Engine.SendMessage(mb, methodName, Array.Empty<object>());
-                    }
-                }
-            }
         }
 
         /// <summary>
@@ -475,27 +326,6 @@ namespace UnityEngine
             }
             return !rooted || t == null;
         }
-
-        public static GameObject FindWithTag(string tag)
-        {
-            GameObject[] all = FindGameObjectsWithTag(tag);
-            return all.Length > 0 ? all[0] : null;
-        }
-
-        public static GameObject FindGameObjectWithTag(string tag) => FindWithTag(tag);
-
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            List<GameObject> found = new List<GameObject>();
-            foreach (GameObject go in Engine.AllGameObjects)
-            {
-                if (go.live && go.tagValue == tag)
-                {
-                    found.Add(go);
-                }
-            }
-            return found.ToArray();
-        }
     }
 
     /// <summary>What is attached to a GameObject.</summary>
@@ -529,17 +359,8 @@ namespace UnityEngine
             set => gameObject.tag = value;
         }
 
-        public bool CompareTag(string tag) => gameObject.CompareTag(tag);
         public T GetComponent<T>() => gameObject.GetComponent<T>();
-        public Component GetComponent(Type type) => gameObject.GetComponent(type);
         public T[] GetComponents<T>() => gameObject.GetComponents<T>();
-        public Component[] GetComponents(Type type) => gameObject.GetComponents(type);
-        public T GetComponentInChildren<T>() => gameObject.GetComponentInChildren<T>();
-        public T GetComponentInChildren<T>(bool includeInactive) => gameObject.GetComponentInChildren<T>(includeInactive);
-        public T[] GetComponentsInChildren<T>() => gameObject.GetComponentsInChildren<T>();
-        public T[] GetComponentsInChildren<T>(bool includeInactive) => gameObject.GetComponentsInChildren<T>(includeInactive);
-        public T GetComponentInParent<T>() => gameObject.GetComponentInParent<T>();
-        public void SendMessage(string methodName, object value = null) => gameObject.SendMessage(methodName, value);
     }
 
     /// <summary>A component that can be enabled and disabled.</summary>
@@ -587,30 +408,10 @@ namespace UnityEngine
             return Engine.StartCoroutine(this, methodName, Array.Empty<object>());
         }
 
-        public Coroutine StartCoroutine(string methodName, object value)
-        {
-            return Engine.StartCoroutine(this, methodName, new[] { value });
-        }
-
         /// <summary>Stops the coroutines of this script that were started by that method name.</summary>
         public void StopCoroutine(string methodName)
         {
             Engine.StopCoroutines(this, c => c.methodName == methodName);
-        }
-
-        public void StopCoroutine(IEnumerator routine)
-        {
-            Engine.StopCoroutines(this, c => ReferenceEquals(c.routine, routine));
-        }
-
-        public void StopCoroutine(Coroutine routine)
-        {
-            Engine.StopCoroutines(this, c => ReferenceEquals(c, routine));
-        }
-
-        public void StopAllCoroutines()
-        {
-            Engine.StopCoroutines(this, c => true);
         }
 
         public void Invoke(string methodName, float time)
@@ -618,37 +419,14 @@ namespace UnityEngine
             Engine.AddInvoke(this, methodName, time, -1f);
         }
 
-        public void InvokeRepeating(string methodName, float time, float repeatRate)
-        {
-            Engine.AddInvoke(this, methodName, time, repeatRate);
-        }
-
-        public void CancelInvoke()
-        {
-            Engine.CancelInvokes(this, null);
-        }
-
         public void CancelInvoke(string methodName)
         {
             Engine.CancelInvokes(this, methodName);
         }
-
-        public bool IsInvoking() => Engine.IsInvoking(this, null);
-
-        public bool IsInvoking(string methodName) => Engine.IsInvoking(this, methodName);
-
-        public static void print(object message)
-        {
-            Debug.Log(message);
-        }
-    }
-
-    public class YieldInstruction
-    {
     }
 
     /// <summary>A running coroutine; yield it to wait until it ends.</summary>
-    public sealed class Coroutine : YieldInstruction
+    public sealed class Coroutine
     {
         internal MonoBehaviour owner;
         internal IEnumerator routine;
@@ -665,7 +443,7 @@ namespace UnityEngine
     }
 
     /// <summary>Resumes the coroutine once that many seconds of game time have passed.</summary>
-    public sealed class WaitForSeconds : YieldInstruction
+    public sealed class WaitForSeconds
     {
         internal readonly float seconds;
 
@@ -675,46 +453,9 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>Resumes the coroutine in the next frame.</summary>
-    public sealed class WaitForEndOfFrame : YieldInstruction
-    {
-    }
-
     /// <summary>Waits while keepWaiting is true.</summary>
-    public abstract class CustomYieldInstruction : IEnumerator
+    public abstract class CustomYieldInstruction
     {
         public abstract bool keepWaiting { get; }
-
-        public object Current => null;
-
-        public bool MoveNext() => keepWaiting;
-
-        public virtual void Reset()
-        {
-        }
-    }
-
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        readonly Func<bool> predicate;
-
-        public WaitUntil(Func<bool> predicate)
-        {
-            this.predicate = predicate;
-        }
-
-        public override bool keepWaiting => !predicate();
-    }
-
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        readonly Func<bool> predicate;
-
-        public WaitWhile(Func<bool> predicate)
-        {
-            this.predicate = predicate;
-        }
-
-        public override bool keepWaiting => predicate();
     }
 }
