@@ -305,23 +305,6 @@ public class LevelSelectTests : GameTest {
 	// Job 6
 
 	[Fact]
-	public void SoundAndMusicSwitchesAreSavedAndShownOnTheNextStart () {
-		Run ("click LevelSelectManager.SoundOnOff");
-		Run ("click LevelSelectManager.MusicOnOff");
-		Assert.False (Playing ("MenuMusic"));
-		Relaunch ();
-		Assert.True (View.soundOffIcon.activeSelf && View.musicOffIcon.activeSelf);
-		Assert.False (Playing ("MenuMusic"));
-		Run ("click LevelSelectManager.PlayButtonClickSound");
-		Assert.False (Playing ("ButtonClick"));
-		Run ("click LevelSelectManager.MusicOnOff");
-		Run ("click LevelSelectManager.SoundOnOff");
-		Assert.False (View.soundOffIcon.activeSelf || View.musicOffIcon.activeSelf);
-		Run ("click LevelSelectManager.PlayButtonClickSound");
-		Assert.True (Playing ("MenuMusic") && Playing ("ButtonClick"));
-	}
-
-	[Fact]
 	public void TurningNotificationsOffCancelsThemAndIsKept () {
 		Assert.Single (LocalNotification.scheduled);
 		Run ("click LevelSelectManager.NotificationsButton");

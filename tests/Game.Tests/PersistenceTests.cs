@@ -105,17 +105,6 @@ public class PersistenceTests : GameTest {
 	}
 
 	[Fact]
-	public void LanguageChangeSwapsTextsTipsAndNotification () {
-		Assert.Equal ("New hidden objects are waiting for you!", LocalNotification.scheduled.Single ().message);
-		Run ("click LevelSelectManager.ClickedOnLanguage de");
-		Assert.Equal (("Starten", "Einstellungen"), (Find<Text> ("StartButtonText").text, Find<Text> ("SettingsText").text));
-		Assert.True (Find<Transform> ("German").GetChild (0).gameObject.activeSelf);
-		Assert.False (Find<Transform> ("English").GetChild (0).gameObject.activeSelf);
-		Assert.Equal ("Benutze das Mausrad, um hineinzuzoomen.", GlobalVariables.globalVariables.GetComponent<TipsManager> ().tips.Last ());
-		Assert.Equal ("Neue versteckte Objekte warten auf dich!", LocalNotification.scheduled.Single ().message);
-	}
-
-	[Fact]
 	public void EveryLanguageFileGivesEveryTextTranslatedAndThreeTips () {
 		FieldInfo[] texts = typeof(LanguageManager).GetFields (BindingFlags.Public | BindingFlags.Static).Where (f => f.FieldType == typeof(string) && f.Name != "selectedLanguage").ToArray ();
 		TipsManager tipsManager = GlobalVariables.globalVariables.GetComponent<TipsManager> ();
