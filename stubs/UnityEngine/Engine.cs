@@ -21,14 +21,7 @@ namespace UnityEngine
             internal MonoBehaviour owner;
             internal string methodName;
             internal double due;
-            internal float repeatRate;
             internal bool cancelled;
-        }
-
-        internal sealed class PendingDestroy
-        {
-            internal Object target;
-            internal double due;
         }
 
         internal static int NextInstanceId;
@@ -48,7 +41,7 @@ namespace UnityEngine
 
         internal static readonly List<Coroutine> Coroutines = new List<Coroutine>();
         internal static readonly List<InvokeEntry> Invokes = new List<InvokeEntry>();
-        internal static readonly List<PendingDestroy> PendingDestroys = new List<PendingDestroy>();
+        internal static readonly List<Object> PendingDestroys = new List<Object>();
         internal static readonly Dictionary<string, Action> SceneBuilders = new Dictionary<string, Action>();
         internal static readonly List<Exception> Errors = new List<Exception>();
 
@@ -342,32 +335,29 @@ namespace UnityEngine
 
         // ---- destruction ----
 
-        internal static void QueueDestroy(Object target, float delay)
+        internal static void QueueDestroy(Object target)
         {
-            if (delay <= 0f)
+            if (target.destroyPending)
             {
-                if (target.destroyPending)
-                {
-                    return;
-                }
-                target.destroyPending = true;
+                return;
             }
-            PendingDestroys.Add(new PendingDestroy { target = target, due = Now + delay });
+            target.destroyPending = true;
+            PendingDestroys.Add(target);
         }
 
         internal static void ProcessDestroys()
         {
             for (int round = 0; round < 100; round++)
             {
-                List<PendingDestroy> due = PendingDestroys.FindAll(p => Now + TimeEpsilon >= p.due || p.target.destroyed);
-                if (due.Count == 0)
+                if (PendingDestroys.Count == 0)
                 {
                     return;
                 }
-                PendingDestroys.RemoveAll(p => due.Contains(p));
-                foreach (PendingDestroy item in due)
+                List<Object> due = new List<Object>(PendingDestroys);
+                PendingDestroys.Clear();
+                foreach (Object item in due)
                 {
-                    DestroyNow(item.target);
+                    DestroyNow(item);
                 }
             }
         }
@@ -639,9 +629,9 @@ namespace UnityEngine
 
         // ---- invokes ----
 
-        internal static void AddInvoke(MonoBehaviour owner, string methodName, float time, float repeatRate)
+        internal static void AddInvoke(MonoBehaviour owner, string methodName, float time)
         {
-            Invokes.Add(new InvokeEntry { owner = owner, methodName = methodName, due = Now + time, repeatRate = repeatRate });
+            Invokes.Add(new InvokeEntry { owner = owner, methodName = methodName, due = Now + time });
         }
 
         internal static void CancelInvokes(MonoBehaviour owner, string methodName)
@@ -673,14 +663,7 @@ namespace UnityEngine
                 {
                     continue;
                 }
-                if (entry.repeatRate > 0f)
-                {
-                    entry.due += entry.repeatRate;
-                }
-                else
-                {
-                    entry.cancelled = true;
-                }
+                entry.cancelled = true;
                 if (!Send(entry.owner, entry.methodName))
                 {
                     Report(new MissingMethodException("Trying to Invoke method: " + entry.owner.GetType().Name + "." + entry.methodName + " couldn't be called."));
@@ -800,7 +783,7 @@ namespace UnityEngine
                         DestroyGameObject(root);
                     }
                 }
-                PendingDestroys.RemoveAll(p => p.target.destroyed);
+                PendingDestroys.RemoveAll(p => p.destroyed);
             }
             ActiveSceneName = name;
             if (SceneBuilders.TryGetValue(name, out Action builder))
@@ -834,7 +817,7 @@ namespace UnityEngine
 
         // ---- Instantiate ----
 
-        internal static Object Clone(Object original, Vector3? position, Quaternion? rotation, Transform parent, bool worldPositionStays)
+        internal static Object Clone(Object original, Vector3? position, Quaternion? rotation)
         {
             if (ReferenceEquals(original, null) || original.destroyed)
             {
@@ -863,25 +846,7 @@ namespace UnityEngine
             Transform rootTransform = root.tr;
             rootTransform.localPositionValue = position ?? source.tr.position;
             rootTransform.localRotationValue = rotation ?? source.tr.rotation;
-            if (parent != null)
-            {
-                rootTransform.parentTransform = parent;
-                parent.children.Add(rootTransform);
-                if (worldPositionStays)
-                {
-                    rootTransform.position = position ?? source.tr.position;
-                    rootTransform.rotation = rotation ?? source.tr.rotation;
-                }
-                else
-                {
-                    rootTransform.localPositionValue = position ?? source.tr.localPositionValue;
-                    rootTransform.localRotationValue = rotation ?? source.tr.localRotationValue;
-                }
-            }
-            else
-            {
-                Roots.Add(root);
-            }
+            Roots.Add(root);
             RefreshLive(root);
             return (Object)map[original];
         }

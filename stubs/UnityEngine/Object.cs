@@ -95,7 +95,7 @@ namespace UnityEngine
             {
                 return;
             }
-            Engine.QueueDestroy(obj, 0f);
+            Engine.QueueDestroy(obj);
         }
 
         public static void DestroyImmediate(Object obj)
@@ -122,9 +122,9 @@ namespace UnityEngine
             root.go.dontDestroyOnLoad = true;
         }
 
-        public static T Instantiate<T>(T original) where T : Object => (T)Engine.Clone(original, null, null, null, false);
+        public static T Instantiate<T>(T original) where T : Object => (T)Engine.Clone(original, null, null);
 
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Engine.Clone(original, position, rotation, null, false);
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Engine.Clone(original, position, rotation);
     }
 
     /// <summary>An object of the scene: a tree node (its transform) holding components.</summary>
@@ -416,7 +416,7 @@ namespace UnityEngine
 
         public void Invoke(string methodName, float time)
         {
-            Engine.AddInvoke(this, methodName, time, -1f);
+            Engine.AddInvoke(this, methodName, time);
         }
 
         public void CancelInvoke(string methodName)
