@@ -18,8 +18,6 @@ public class CameraZoom : MonoBehaviour {
 
 	void Start () {
 		zoomCamera = GetComponent<Camera> ();
-		normalSize = targetSize = zoomCamera.orthographicSize;
-		normalPosition = targetPosition = transform.position;
 	}
 
 	void Update () {

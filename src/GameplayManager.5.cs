@@ -146,7 +146,8 @@ public partial class GameplayManager : MonoBehaviour {
 	/// </summary>
 	public void RefreshInterfaceOfferedHiddenObjects (ObjectProperties foundObject) {
 		int rowIndex = currentHiddenObjects.IndexOf (foundObject);
-		if (rowIndex < 0 || rowIndex >= LevelControler.Instance.hiddenObjectsHolderInterface.childCount) {
+		// Find the difference offers its objects without rows.
+		if (rowIndex >= LevelControler.Instance.hiddenObjectsHolderInterface.childCount) {
 			return;
 		}
 		Transform row = LevelControler.Instance.hiddenObjectsHolderInterface.GetChild (rowIndex);
@@ -171,9 +172,7 @@ public partial class GameplayManager : MonoBehaviour {
 		} else {
 			rowInterface.hiddenObjectText.text = offered.translation;
 		}
-		if (row.GetComponent<Animator> () != null) {
-			row.GetComponent<Animator> ().Play ("HiddenObjectRefresh", 0, 0f);
-		}
+		row.GetComponent<Animator> ().Play ("HiddenObjectRefresh", 0, 0f);
 		row.SetAsLastSibling ();
 	}
 

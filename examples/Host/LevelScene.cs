@@ -76,16 +76,14 @@ public static class LevelScene {
 		controler.pauseCounterText = TextObj ("PauseCounterText", pausePanel);
 		controler.pauseCounterText.gameObject.AddComponent<Animator> ();
 		GameObject videoUnavailable = Obj ("VideoUnavailablePopup", menuManager.gameObject, false);
-		GameObject[] popups = {
-			controler.shopPopup = Obj ("ShopPopup", menuManager.gameObject, false),
-			controler.watchVideoPanel = Obj ("WatchVideoPanel", menuManager.gameObject, false),
-			controler.levelFinishedPanel = Obj ("LevelFinishedPanel", menuManager.gameObject, false),
-			controler.ratePopup = Obj ("RatePopup", menuManager.gameObject, false),
-			controler.downloadingPopup = Obj ("DownloadingPopup", menuManager.gameObject, false),
-			controler.loadingHolder = Animated ("LoadingHolder", canvas, false),
-			controler.soundOffIcon = Obj ("SoundOffIcon", gameplayPanel, SoundManager.soundOn == 0),
-			controler.musicOffIcon = Obj ("MusicOffIcon", gameplayPanel, SoundManager.musicOn == 0),
-		};
+		controler.shopPopup = Obj ("ShopPopup", menuManager.gameObject, false);
+		controler.watchVideoPanel = Obj ("WatchVideoPanel", menuManager.gameObject, false);
+		controler.levelFinishedPanel = Obj ("LevelFinishedPanel", menuManager.gameObject, false);
+		controler.ratePopup = Obj ("RatePopup", menuManager.gameObject, false);
+		controler.downloadingPopup = Obj ("DownloadingPopup", menuManager.gameObject, false);
+		controler.loadingHolder = Animated ("LoadingHolder", canvas, false);
+		controler.soundOffIcon = Obj ("SoundOffIcon", gameplayPanel, SoundManager.soundOn == 0);
+		controler.musicOffIcon = Obj ("MusicOffIcon", gameplayPanel, SoundManager.musicOn == 0);
 		// Set before FillFields, which would otherwise fill these with blank objects.
 		GameObject storyCanvas = controler.storyCanvas = Obj ("StoryCanvas");
 		TextObj ("StoryText", storyCanvas, "Story");

@@ -24,10 +24,6 @@ public static class SceneBuilder {
 		return Obj (name, parent == null ? null : parent.transform, active);
 	}
 
-	public static T Add<T> (GameObject item) where T : Component {
-		return item.AddComponent<T> ();
-	}
-
 	public static Text TextObj (string name, GameObject parent, string text = "") {
 		Text label = Obj (name, parent).AddComponent<Text> ();
 		label.text = text;

@@ -85,13 +85,11 @@ public static class Scenes {
 		controler.coinsPack3Holder = Obj ("CoinsPack3Holder", shop, false);
 		controler.removeAdsBoughtIconGameObject = Obj ("RemoveAdsBoughtIconGameObject", shop, false);
 		controler.removeAdsButton = Obj ("RemoveAdsButton", shop).AddComponent<Button> ();
-		GameObject[] popups = {
-			controler.ratePopup = Obj ("RatePopup", menuManager.gameObject, false),
-			controler.noInternetPopup = Obj ("NoInternetPopup", menuManager.gameObject, false),
-			controler.downloadingPopup = Obj ("DownloadingPopup", menuManager.gameObject, false),
-			controler.watchVideoPopup = Obj ("WatchVideoPopup", menuManager.gameObject, false),
-			controler.pleaseUpdateGamePopup = Obj ("PleaseUpdateGamePopup", menuManager.gameObject, false),
-		};
+		controler.ratePopup = Obj ("RatePopup", menuManager.gameObject, false);
+		controler.noInternetPopup = Obj ("NoInternetPopup", menuManager.gameObject, false);
+		controler.downloadingPopup = Obj ("DownloadingPopup", menuManager.gameObject, false);
+		controler.watchVideoPopup = Obj ("WatchVideoPopup", menuManager.gameObject, false);
+		controler.pleaseUpdateGamePopup = Obj ("PleaseUpdateGamePopup", menuManager.gameObject, false);
 		GameObject videoNotAvailable = Obj ("VideoNotAvailablePopup", menuManager.gameObject, false);
 		GameObject resetProgress = Obj ("ResetProgressPopup", menuManager.gameObject, false);
 		GameObject dailyReward = Obj ("DailyRewardPopup", menuManager.gameObject, false);
