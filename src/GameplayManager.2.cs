@@ -54,8 +54,8 @@ public partial class GameplayManager : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Both branches reset the score and multiplier. Mode 8 skips the tutorial and hands the round
-	/// to MosaicGameManager. When a tutorial object exists, gamePaused and gameStarted are not
+	/// Both branches reset the score and multiplier. Mode 8 also hands the round to
+	/// MosaicGameManager. When a tutorial object exists, gamePaused and gameStarted are not
 	/// touched here, so taps stay blocked until they are set elsewhere.
 	/// </summary>
 	void StartGame() {
@@ -93,6 +93,10 @@ public partial class GameplayManager : MonoBehaviour {
 		} 
 		
 		if(gameMode == 8) {
+			if(tutorialObject != null) {
+				tutorialObject.GetComponent<TutorialManager>().ShowTutorial();
+			}
+			
 			score = 0;
 			
 			currentBonusPointsMultiplier = 1;

@@ -129,7 +129,6 @@ public partial class GameplayManager : MonoBehaviour
                     hintedGameObject = currentHiddenObjects[hintedObjectIndex];
                 }
                 else
-                  if(currentHiddenObjects.Count<3)
                     if(hintedObjectIndex>=currentHiddenObjects.Count)
                     {
                         hintedObjectIndex = UnityEngine.Random.Range(0, currentHiddenObjects.Count);

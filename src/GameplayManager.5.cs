@@ -66,6 +66,12 @@ public partial class GameplayManager : MonoBehaviour {
 		gameStarted = false;
 		gamePaused = true;
 		SetTextsTranslations ();
+		if (SoundManager.soundOn == 0) {
+			LevelControler.Instance.soundOffIcon.SetActive (true);
+		}
+		if (SoundManager.musicOn == 0) {
+			LevelControler.Instance.musicOffIcon.SetActive (true);
+		}
 		if (SoundManager.musicOn == 1) {
 			SoundManager.Instance.Play_GameplayMusic ();
 			if (GameObject.Find ("AmbientSoundsHolder") != null) {

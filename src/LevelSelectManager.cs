@@ -1488,6 +1488,7 @@ public class LevelSelectManager : MonoBehaviour {
 				}
 
 				// Zapis Difficulteta
+				GlobalVariables.levelStarsDifficulty[i][j] = 0;
 				if (j == 0) {
 					worldStarDifficultyProgress += "0";
 				} else {

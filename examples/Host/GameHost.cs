@@ -41,6 +41,15 @@ public static class GameHost {
 			Vector2 point = words.Length > 2 ? new Vector2 (float.Parse (words[1], CultureInfo.InvariantCulture), float.Parse (words[2], CultureInfo.InvariantCulture)) : ScreenPointOf (words[1]);
 			Tap (point.x, point.y);
 			return string.Empty;
+		case "drag":
+			float[] ends = words.Skip (1).Select (word => float.Parse (word, CultureInfo.InvariantCulture)).ToArray ();
+			Drag (ends[0], ends[1], ends[2], ends[3]);
+			return string.Empty;
+		case "app":
+			// The app goes to the background ("app pause") or comes back ("app resume").
+			EngineHost.SendApplicationPause (words[1] == "pause");
+			EngineHost.Step (FrameTime);
+			return string.Empty;
 		case "key":
 			EngineHost.KeyDown ((KeyCode)Enum.Parse (typeof(KeyCode), words[1]));
 			EngineHost.Step (FrameTime);
@@ -64,6 +73,20 @@ public static class GameHost {
 		EngineHost.MouseDown (x, y);
 		EngineHost.Step (FrameTime);
 		EngineHost.MouseUp (x, y);
+		EngineHost.Step (FrameTime);
+	}
+
+	/// <summary>
+	/// Presses at the first point, moves the pointer to the second over half a second, releases.
+	/// </summary>
+	public static void Drag (float x1, float y1, float x2, float y2) {
+		EngineHost.MouseDown (x1, y1);
+		EngineHost.Step (FrameTime);
+		for (int i = 1; i <= 15; i++) {
+			EngineHost.SetMousePosition (x1 + (x2 - x1) * i / 15f, y1 + (y2 - y1) * i / 15f);
+			EngineHost.Step (FrameTime);
+		}
+		EngineHost.MouseUp (x2, y2);
 		EngineHost.Step (FrameTime);
 	}
 
@@ -147,7 +170,16 @@ public static class GameHost {
 			}
 			Animator animator = item.GetComponent<Animator> ();
 			if (animator != null && !animator.GetCurrentAnimatorStateInfo (0).IsName ("Empty")) {
-				screen.AppendLine (item.name + " [" + animator.CurrentState + "]");
+				// A card's animator is named with its card.
+				screen.AppendLine ((item.parent != null && item.parent.GetComponent<CardScript> () != null ? item.parent.name + "/" : "") + item.name + " [" + animator.CurrentState + "]");
+			}
+			HiddenObjectInterface row = item.GetComponent<HiddenObjectInterface> ();
+			if (row != null && row.imagesGameplayHolder.activeSelf) {
+				// An image row: the picture (black in silhouettes), or the strip of the render a scene part shows.
+				RawImage part = row.hiddenObjectRawImage;
+				screen.AppendLine (item.name + (part != null
+					? string.Format (CultureInfo.InvariantCulture, " shows the strip x {0:0.000} y {1:0.000} w {2:0.000} h {3:0.000} of the render", part.uvRect.x, part.uvRect.y, part.uvRect.width, part.uvRect.height)
+					: " shows " + row.hiddenObjectImage.sprite.name + (row.hiddenObjectImage.color == Color.black ? " (black)" : "")));
 			}
 			CardScript card = item.GetComponent<CardScript> ();
 			if (card != null && card.image != null && item.GetChild (0).GetChild (2).gameObject.activeSelf) {

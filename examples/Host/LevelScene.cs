@@ -82,8 +82,8 @@ public static class LevelScene {
 		controler.ratePopup = Obj ("RatePopup", menuManager.gameObject, false);
 		controler.downloadingPopup = Obj ("DownloadingPopup", menuManager.gameObject, false);
 		controler.loadingHolder = Animated ("LoadingHolder", canvas, false);
-		controler.soundOffIcon = Obj ("SoundOffIcon", gameplayPanel, SoundManager.soundOn == 0);
-		controler.musicOffIcon = Obj ("MusicOffIcon", gameplayPanel, SoundManager.musicOn == 0);
+		controler.soundOffIcon = Obj ("SoundOffIcon", gameplayPanel, false);
+		controler.musicOffIcon = Obj ("MusicOffIcon", gameplayPanel, false);
 		// Set before FillFields, which would otherwise fill these with blank objects.
 		GameObject storyCanvas = controler.storyCanvas = Obj ("StoryCanvas");
 		TextObj ("StoryText", storyCanvas, "Story");

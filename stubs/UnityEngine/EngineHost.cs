@@ -103,13 +103,6 @@ namespace UnityEngine
             Input.mousePosition = new Vector3(x, y, 0f);
         }
 
-        /// <summary>Sets Screen.width and Screen.height (1920 x 1080 after a reset).</summary>
-        public static void SetScreenSize(int width, int height)
-        {
-            Screen.width = width;
-            Screen.height = height;
-        }
-
         /// <summary>
         /// A GameObject outside the scene: not found by GameObject.Find, its scripts get no Awake,
         /// Start or Update and scene loads leave it; only Instantiate copies it. Objects put under it
@@ -182,19 +175,6 @@ namespace UnityEngine
         public static void SendApplicationPause(bool paused)
         {
             Engine.SendToLiveScripts("OnApplicationPause", new object[] { paused });
-        }
-
-        /// <summary>Runs host code that calls into scripts as the engine does: an exception is printed and recorded in Errors.</summary>
-        public static void CallScript(Action action)
-        {
-            try
-            {
-                action();
-            }
-            catch (Exception exception)
-            {
-                Engine.Report(exception);
-            }
         }
     }
 }

@@ -20,10 +20,10 @@ namespace UnityEngine
 
     public static class Screen
     {
-        /// <summary>1920 unless the host sets it (EngineHost.SetScreenSize).</summary>
+        /// <summary>1920.</summary>
         public static int width { get; internal set; } = 1920;
 
-        /// <summary>1080 unless the host sets it (EngineHost.SetScreenSize).</summary>
+        /// <summary>1080.</summary>
         public static int height { get; internal set; } = 1080;
     }
 

@@ -136,6 +136,7 @@ public class CardAndMosaicTests : GameTest {
 		Assert.Equal (2, hinted.Length);
 		Assert.Equal (hinted[0].index, hinted[1].index);
 		Assert.Empty (Shown ());
+		Assert.Contains (hinted[0].name + "/CardAnimationHolder [CardHintedAnimation]", Run ("show"));
 
 		// Once that pair is found, the next hint shows another.
 		Run ("tap " + hinted[0].name);
@@ -198,10 +199,17 @@ public class CardAndMosaicTests : GameTest {
 	}
 
 	[Fact]
-	public void TwoPressesSwapTheTwoPiecesPressed () {
-		EnterLevel (2, 1);
+	public void TwoPressesSwapTheTwoPiecesPressedOnceTheTutorialIsClosed () {
+		// The first play shows the tutorial, and the pieces wait until it is closed.
+		EnterLevel (2, 1, tutorialSeen: false);
 		int[] board = Board ();
 		int a = board[0], b = board[8];
+		Assert.Contains ("TutorialText: Tutorial", Run ("show"));
+		Run ("click MosaicGameManager.PieceClicked " + a);
+		Run ("click MosaicGameManager.PieceClicked " + b);
+		Assert.Equal (board, Board ());
+		Run ("click TutorialManager.CloseTutorial");
+		Assert.True (GlobalVariables.tutorialCompletedMosaicGame);
 
 		Run ("click MosaicGameManager.PieceClicked " + a);
 		Assert.Equal (board, Board ());

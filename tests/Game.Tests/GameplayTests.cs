@@ -24,8 +24,23 @@ public class GameplayTests : GameTest {
 	/// </summary>
 	static void FindAll () {
 		for (int taps = 0; Gameplay.currentHiddenObjects.Count > 0 && taps < 40; taps++) {
+			if (Gameplay.gameMode == (int)Modes.flashlight) {
+				DragLightTo (Offered ());
+			}
 			Run ("tap " + Offered ());
 		}
+	}
+
+	static void DragLightTo (string name) {
+		Vector2 target = GameHost.ScreenPointOf (name);
+		Run ("drag 100 100 " + target.x + " " + target.y);
+	}
+
+	/// <summary>
+	/// The show command's lines about the rows' images.
+	/// </summary>
+	static string[] RowImages () {
+		return Run ("show").Split ('\n').Where (line => line.StartsWith ("HiddenObjectRow(Clone) shows ")).ToArray ();
 	}
 
 	static string State (GameObject holder) {
@@ -100,20 +115,23 @@ public class GameplayTests : GameTest {
 				Rect size = offered[i].objectSprite.textureRect;
 				Assert.Equal (size.height < 50 && size.width > 55 ? 45f : 80f, rows[i].hiddenObjectImage.GetComponent<RectTransform> ().sizeDelta.y);
 			}
+			Assert.Equal (offered.Select (item => "HiddenObjectRow(Clone) shows " + item.objectSprite.name + (mode == Modes.silhouettes ? " (black)" : "")), RowImages ());
 			Assert.All (Gameplay.remainingHiddenObjectsList.Concat (offered), item => Assert.True (mode == Modes.pictures || item.isSilhouette));
 			FindAll ();
 			break;
 		case Modes.flashlight:
-			// Pressed in the dark and released over an offered object: the light stays where it
-			// was pressed, so the object is not lit and the tap misses.
-			Vector2 dark = new Vector2 (100f, 100f);
-			Vector2 target = GameHost.ScreenPointOf (Offered ());
-			EngineHost.MouseDown (dark.x, dark.y);
-			Wait (0.05f);
-			EngineHost.MouseUp (target.x, target.y);
-			Wait (0.05f);
+			// A tap leaves the light where it is: an offered object out of it is missed. A drag
+			// takes the light onto it, and then a tap finds it.
+			Transform light = GameObject.Find ("FlashLightHolder").transform.GetChild (0);
+			ObjectProperties dark = offered.First (item => Vector2.Distance (item.transform.position, light.position) > 2f);
+			Run ("tap " + dark.name);
 			Assert.Equal (0, Gameplay.score);
-			Assert.Equal (offered.Length, Gameplay.currentHiddenObjects.Count);
+			Assert.Contains (dark, Gameplay.currentHiddenObjects);
+			DragLightTo (dark.name);
+			Assert.True (Vector2.Distance (dark.transform.position, light.position) < 0.01f);
+			Assert.Equal (0, Gameplay.score);
+			Run ("tap " + dark.name);
+			Assert.Equal (100, Gameplay.score);
 			FindAll ();
 			break;
 		case Modes.sceneParts:
@@ -126,6 +144,9 @@ public class GameplayTests : GameTest {
 				Assert.Same (render, rows[i].hiddenObjectRawImage.texture);
 				Assert.Equal (part.uvRect, rows[i].hiddenObjectRawImage.uvRect);
 			}
+			// The strip a row shows, turned into a screen point as the README says, is where its part lies.
+			float[] strip = RowImages ()[0].Split (' ').Where ((word, i) => i % 2 == 1 && i > 3 && i < 12).Select (word => float.Parse (word, System.Globalization.CultureInfo.InvariantCulture)).ToArray ();
+			Assert.True (Vector2.Distance (new Vector2 (420f + 1080f * (strip[0] + strip[2] / 2f), 1080f * (strip[1] + strip[3] / 2f)), GameHost.ScreenPointOf (offered[0].name)) < 2f);
 			// A part is a UI element: the hit effect shows over it.
 			Run ("tap " + Offered ());
 			ObjectProperties found = offered.First (item => !Gameplay.currentHiddenObjects.Contains (item));
@@ -264,9 +285,9 @@ public class GameplayTests : GameTest {
 		Assert.True (GameplayManager.gamePaused && Level.pausePanel.activeSelf);
 		Run ("click GameplayManager.UnpauseGame");
 		Assert.False (GameplayManager.gamePaused);
-		EngineHost.SendApplicationPause (true);
+		Run ("app pause");
 		Assert.False (GameplayManager.gamePaused);
-		EngineHost.SendApplicationPause (false);
+		Run ("app resume");
 		Assert.True (GameplayManager.gamePaused && Level.pausePanel.activeSelf);
 		Wait (5f);
 		Run ("click GameplayManager.UnpauseGame");
@@ -332,6 +353,23 @@ public class GameplayTests : GameTest {
 		Assert.Equal (-1, Gameplay.hintedObjectIndex);
 		Assert.Equal (-2200f, Level.hintHolder.GetComponent<RectTransform> ().anchoredPosition.x);
 		Assert.Equal ("HintIdle", State (Level.hintHolder));
+	}
+
+	[Fact]
+	public void AnagramHintDrawsAnotherObjectOnceItsRowIsPastTheEnd () {
+		EnterLevel (1, 1);
+		// With this seed the hint lands on the last of the five rows.
+		UnityEngine.Random.InitState (4);
+		Run ("click GameplayManager.HintButtonPressed");
+		Assert.Equal (4, Gameplay.hintedObjectIndex);
+		Wait (0.3f);
+		// That object and the one offered in its place are found: four rows are left.
+		Run ("tap " + Gameplay.currentHiddenObjects[4].name);
+		Run ("tap " + Gameplay.currentHiddenObjects[4].name);
+		Assert.Equal (4, Gameplay.currentHiddenObjects.Count);
+		Run ("click GameplayManager.HintButtonPressed");
+		Assert.Contains (Gameplay.hintedGameObject, Gameplay.currentHiddenObjects);
+		Assert.Equal (76, GlobalVariables.coins);
 	}
 
 	/// <summary>

@@ -321,14 +321,14 @@ public class LevelSelectTests : GameTest {
 	public void TheAppComingBackChecksTheInternetBeforeADownload () {
 		Launch (StoryDone, "StarsPoints_World3=" + Unlocked);
 		EngineHost.NetworkAvailable = false;
-		EngineHost.SendApplicationPause (false);
+		Run ("app resume");
 		Run ("click LevelSelectManager.PlayButtonPressed");
 		Run ("click LevelSelectManager.WorldSelected 3");
 		Wait (0.4f);
 		Run ("click LevelSelectManager.LevelSelected 0");
 		Assert.True (View.noInternetPopup.activeSelf);
 		EngineHost.NetworkAvailable = true;
-		EngineHost.SendApplicationPause (false);
+		Run ("app resume");
 		Run ("click LevelSelectManager.LevelSelected 0");
 		Wait (2.5f);
 		Assert.Equal ("Level", EngineHost.ActiveSceneName);
@@ -472,6 +472,8 @@ public class LevelSelectTests : GameTest {
 		Assert.False (Find<Button> ("ResetProgressButton").interactable);
 		Assert.Equal (0, GlobalVariables.selectedWorld);
 		Assert.True (LevelList (0).activeInHierarchy && !LevelList (1).activeSelf);
+		// The difficulties in memory too, which the level's end and the level cards read.
+		Assert.All (GlobalVariables.levelStarsDifficulty, world => Assert.All (world, difficulty => Assert.Equal (0, difficulty)));
 		Relaunch ();
 		Assert.Equal (fresh, Enumerable.Range (0, 5).Select (w => PlayerPrefs.GetString ("StarsPoints_World" + w)));
 		Assert.Equal ("0,0,0,0", PlayerPrefs.GetString ("Difficulties_World0"));
