@@ -15,7 +15,7 @@ public static class Program {
 			}
 		}
 		GameHost.Start (dataFolder);
-		Console.WriteLine ("Commands: wait S | tap X Y | tap NAME | drag X1 Y1 X2 Y2 | app pause|resume | key NAME | scroll D | click Type.Method [arg] | show | quit");
+		Console.WriteLine ("Commands: wait S | tap X Y | tap NAME | drag X1 Y1 X2 Y2 | drag X1 Y1 NAME | app pause|resume | key NAME | scroll D | click Type.Method [arg] | show | quit");
 		string line;
 		while (!EngineHost.QuitRequested && (line = Console.ReadLine ()) != null) {
 			if (line.Trim () == "quit") {

@@ -32,8 +32,7 @@ public class GameplayTests : GameTest {
 	}
 
 	static void DragLightTo (string name) {
-		Vector2 target = GameHost.ScreenPointOf (name);
-		Run ("drag 100 100 " + target.x + " " + target.y);
+		Run ("drag 100 100 " + name);
 	}
 
 	/// <summary>
