@@ -42,9 +42,8 @@ public static class GameHost {
 			Tap (point.x, point.y);
 			return string.Empty;
 		case "drag":
-			float[] ends = words.Skip (1).Take (words.Length > 4 ? 4 : 2).Select (word => float.Parse (word, CultureInfo.InvariantCulture)).ToArray ();
-			Vector2 end = words.Length > 4 ? new Vector2 (ends[2], ends[3]) : ScreenPointOf (words[3]);
-			Drag (ends[0], ends[1], end.x, end.y);
+			Vector2 end = words.Length > 4 ? new Vector2 (float.Parse (words[3], CultureInfo.InvariantCulture), float.Parse (words[4], CultureInfo.InvariantCulture)) : ScreenPointOf (words[3]);
+			Drag (float.Parse (words[1], CultureInfo.InvariantCulture), float.Parse (words[2], CultureInfo.InvariantCulture), end.x, end.y);
 			return string.Empty;
 		case "app":
 			// The app goes to the background ("app pause") or comes back ("app resume").
