@@ -445,25 +445,25 @@ public partial class GameplayManager : MonoBehaviour {
 				}
 				
 				// The text is built from basicPointsValue, times 3 in mode 9, and not from the
-				// multiplied award. Thousands are shown by appending ".000": 2,500,000 becomes
-				// "2.500.000 PTS" and 1,500 becomes "1.000 PTS".
+				// multiplied award. Thousands are separated by dots: 2,500,000 becomes
+				// "2.500.000 PTS" and 1,500 becomes "1.500 PTS".
 				string tempStr = string.Empty;
 				
 				if(gameMode != 9) {
-					if(basicPointsValue > 1000000) {
+					if(basicPointsValue >= 1000000) {
 						tempStr  += ((basicPointsValue/1000000).ToString() + ".");
-						tempStr  += (((basicPointsValue%1000000)/1000).ToString() +".000" + " PTS");
-					} else if(basicPointsValue > 1000) {
-						tempStr +=  ((basicPointsValue/1000).ToString() + ".000" + " PTS");
+						tempStr  += (((basicPointsValue%1000000)/1000).ToString("000") + "." + (basicPointsValue%1000).ToString("000") + " PTS");
+					} else if(basicPointsValue >= 1000) {
+						tempStr +=  ((basicPointsValue/1000).ToString() + "." + (basicPointsValue%1000).ToString("000") + " PTS");
 					} else if(basicPointsValue < 1000) {
 						tempStr +=  (basicPointsValue.ToString() + " PTS");
 					}
 				} else {
-					if(basicPointsValue*3 > 1000000) {
+					if(basicPointsValue*3 >= 1000000) {
 						tempStr  += ((basicPointsValue*3/1000000).ToString() + ".");
-						tempStr  += (((basicPointsValue*3%1000000)/1000).ToString() +".000" + " PTS");
-					} else if(basicPointsValue *3 > 1000) {
-						tempStr +=  ((basicPointsValue*3/1000).ToString() + ".000" + " PTS");
+						tempStr  += (((basicPointsValue*3%1000000)/1000).ToString("000") + "." + (basicPointsValue*3%1000).ToString("000") + " PTS");
+					} else if(basicPointsValue *3 >= 1000) {
+						tempStr +=  ((basicPointsValue*3/1000).ToString() + "." + (basicPointsValue*3%1000).ToString("000") + " PTS");
 					} else if(basicPointsValue*3 < 1000) {
 						tempStr +=  ((basicPointsValue*3).ToString() + " PTS");
 					}

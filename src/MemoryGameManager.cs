@@ -105,7 +105,7 @@ public class MemoryGameManager : MonoBehaviour {
 	}
 
 	public void UnpauseGame() {
-		gamePaused = GameplayManager.gameStarted;
+		gamePaused = false;
 	}
 
 	void RandomizeIndices() {//randomize pair indices in order to set the cards in random number to the game

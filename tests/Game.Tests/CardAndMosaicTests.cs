@@ -107,6 +107,10 @@ public class CardAndMosaicTests : GameTest {
 		CardScript second = OtherThan (first);
 		CardScript third = OtherThan (first, second);
 
+		Run ("click MemoryGameManager.PauseGame");
+		Run ("tap " + first.name);
+		Assert.Empty (Shown ());
+		Run ("click MemoryGameManager.UnpauseGame");
 		Run ("tap " + first.name);
 		Run ("tap " + first.name);
 		Assert.Equal (new[] { first.name + " shows " + first.image.name }, Shown ());
