@@ -38,11 +38,11 @@ public static class GameHost {
 			EngineHost.Run (float.Parse (words[1], CultureInfo.InvariantCulture));
 			return string.Empty;
 		case "tap":
-			Vector2 point = words.Length > 2 ? new Vector2 (float.Parse (words[1], CultureInfo.InvariantCulture), float.Parse (words[2], CultureInfo.InvariantCulture)) : ScreenPointOf (words[1]);
+			Vector2 point = PointAt (words, 1);
 			Tap (point.x, point.y);
 			return string.Empty;
 		case "drag":
-			Vector2 end = words.Length > 4 ? new Vector2 (float.Parse (words[3], CultureInfo.InvariantCulture), float.Parse (words[4], CultureInfo.InvariantCulture)) : ScreenPointOf (words[3]);
+			Vector2 end = PointAt (words, 3);
 			Drag (float.Parse (words[1], CultureInfo.InvariantCulture), float.Parse (words[2], CultureInfo.InvariantCulture), end.x, end.y);
 			return string.Empty;
 		case "app":
@@ -88,6 +88,13 @@ public static class GameHost {
 		}
 		EngineHost.MouseUp (x2, y2);
 		EngineHost.Step (FrameTime);
+	}
+
+	/// <summary>
+	/// The screen point that the words from that index on name: X Y, or an object's name.
+	/// </summary>
+	static Vector2 PointAt (string[] words, int index) {
+		return words.Length > index + 1 ? new Vector2 (float.Parse (words[index], CultureInfo.InvariantCulture), float.Parse (words[index + 1], CultureInfo.InvariantCulture)) : ScreenPointOf (words[index]);
 	}
 
 	/// <summary>
