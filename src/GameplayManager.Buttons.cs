@@ -76,8 +76,8 @@ public partial class GameplayManager : MonoBehaviour {
 	}
 		
 	/// <summary>
-	/// Recomputes the total from scratch, so calling it more than once never double counts. Levels
-	/// whose type is 10 and entries of 0 or less add nothing.
+	/// Recomputes the total from scratch, so calling it more than once never double counts. Story
+	/// levels and entries of 0 or less add nothing.
 	/// </summary>
 	public void SetNewTotalNumberOfStars () {
 		//update total number of stars
@@ -86,7 +86,7 @@ public partial class GameplayManager : MonoBehaviour {
 		// throws.
 		for (int i = 0; i < GlobalVariables.levelStars.Length; i++) {
 			for (int j = 0; j < GlobalVariables.levelStars [i].Count; j++) {
-				if (GlobalVariables.levelStars [i] [j] > 0 && GlobalVariables.levelTypes [i] [j] != 10) {
+				if (GlobalVariables.levelStars [i] [j] > 0 && GlobalVariables.levelTypes [i] [j] != (int)Modes.storyMode) {
 					GlobalVariables.totalPlayerStars += GlobalVariables.levelStars [i] [j];
 				}
 			}
@@ -148,9 +148,9 @@ public partial class GameplayManager : MonoBehaviour {
 	public IEnumerator ShowMinusCoinsAnimation () {
 		//show -coins animation
 		LevelControler.Instance.minusCoinsHolder.SetActive (true);
-		// In game mode 4 the shown cost is half of hintCost, using integer division, so a cost of
+		// In anagram mode the shown cost is half of hintCost, using integer division, so a cost of
 		// 25 shows "-12".
-		if (gameMode != 4) {
+		if (gameMode != (int)Modes.anagram) {
 			LevelControler.Instance.minusCoinsHolder.GetComponent<PlusMinusHolderInterface> ().SetPlusMinusText ("-" + GlobalVariables.hintCost.ToString ());
 		} else {
 			LevelControler.Instance.minusCoinsHolder.GetComponent<PlusMinusHolderInterface> ().SetPlusMinusText ("-" + (GlobalVariables.hintCost/2).ToString ());

@@ -105,9 +105,9 @@ public partial class GameplayManager : MonoBehaviour
     {
         if (gamePaused == false)
         {
-            // Coins must be at least hintCost, which ShowHint takes off. Mode 4 uses half of it: a
+            // Coins must be at least hintCost, which ShowHint takes off. Anagram mode uses half of it: a
             // hintCost of 20 charges 10.
-            if (GlobalVariables.coins >= GlobalVariables.hintCost && gameMode != 4)
+            if (GlobalVariables.coins >= GlobalVariables.hintCost && gameMode != (int)Modes.anagram)
             {
                 if (LevelControler.Instance.hintHolder.transform.GetChild(0).GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("HintActive") == false)
                 {
@@ -121,7 +121,7 @@ public partial class GameplayManager : MonoBehaviour
                     }
                 }
             }
-            else if (GlobalVariables.coins >= (GlobalVariables.hintCost / 2) && gameMode == 4)
+            else if (GlobalVariables.coins >= (GlobalVariables.hintCost / 2) && gameMode == (int)Modes.anagram)
             {
                 if(hintedObjectIndex==-1)
                 {
@@ -276,7 +276,7 @@ public partial class GameplayManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Every non-Amazon path charges coins by taking off hintCost, or half of it in mode 4, and
+    /// Every non-Amazon path charges coins by taking off hintCost, or half of it in anagram mode, and
     /// saves to PlayerPrefs right away. The Amazon path charges no coins at all: it starts a timed refill
     /// and disables the hint button instead.
     /// </summary>
@@ -284,7 +284,7 @@ public partial class GameplayManager : MonoBehaviour
     {
         if (GlobalVariables.isAmazon == false)
         {
-            if (gameMode != 8 && gameMode != 9)
+            if (gameMode != (int)Modes.mosaicGame && gameMode != (int)Modes.memoryGame)
             {
                 // A random child of hintHolder becomes the active marker and is moved to index 0.
                 // The loop below then hides every other child, and later code only ever animates
@@ -292,7 +292,7 @@ public partial class GameplayManager : MonoBehaviour
                 var randomIndex = UnityEngine.Random.Range(0, LevelControler.Instance.hintHolder.transform.childCount);
                 LevelControler.Instance.hintHolder.transform.GetChild(randomIndex).gameObject.SetActive(true);
                 LevelControler.Instance.hintHolder.transform.GetChild(randomIndex).SetAsFirstSibling();
-                if (gameMode == 7)
+                if (gameMode == (int)Modes.findTheDifference)
                 {
                     LevelControler.Instance.findTheDifferenceHintHolder.transform.GetChild(randomIndex).gameObject.SetActive(true);
                     LevelControler.Instance.findTheDifferenceHintHolder.transform.GetChild(randomIndex).SetAsFirstSibling();
@@ -300,7 +300,7 @@ public partial class GameplayManager : MonoBehaviour
                 for (int i = 1; i < LevelControler.Instance.hintHolder.transform.childCount; i++)
                 {
                     LevelControler.Instance.hintHolder.transform.GetChild(i).gameObject.SetActive(false);
-                    if (gameMode == 7)
+                    if (gameMode == (int)Modes.findTheDifference)
                     {
                         LevelControler.Instance.findTheDifferenceHintHolder.transform.GetChild(i).gameObject.SetActive(false);
                     }
@@ -312,15 +312,15 @@ public partial class GameplayManager : MonoBehaviour
                     hintedObjectIndex = UnityEngine.Random.Range(0, currentHiddenObjects.Count);
                     hintedGameObject = currentHiddenObjects[hintedObjectIndex];
                 }
-                if (gameMode == 5)
+                if (gameMode == (int)Modes.flashlight)
                 {
                     flashLightHolder.transform.GetChild(0).GetComponent<FlashLightControler>().hintObjectPosition = currentHiddenObjects[hintedObjectIndex].transform.position;
                     flashLightHolder.transform.GetChild(0).GetComponent<FlashLightControler>().GoToHintObject();
                 }
                 StartCoroutine("ShowMinusCoinsAnimation");
-                // Mode 4 charges half the cost, using integer division. Example: a hintCost of 15
+                // Anagram mode charges half the cost, using integer division. Example: a hintCost of 15
                 // charges 7.
-                if (gameMode != 4)
+                if (gameMode != (int)Modes.anagram)
                 {
                     GlobalVariables.coins -= GlobalVariables.hintCost;
                 }
@@ -331,13 +331,13 @@ public partial class GameplayManager : MonoBehaviour
                 }
                 PlayerPrefs.SetInt("Coins", GlobalVariables.coins);
                 PlayerPrefs.Save();
-                // Mode 4 places the marker only when the row already shows its translation, as
+                // Anagram mode places the marker only when the row already shows its translation, as
                 // handled below.
-                if (gameMode != 4)
+                if (gameMode != (int)Modes.anagram)
                 {
                     SetObjectPositionToCanvasPosition(LevelControler.Instance.hintHolder, currentHiddenObjects[hintedObjectIndex].transform.FindChild("AnimationHolder/Pivot").transform.position);
                 }
-                if (gameMode == 7)
+                if (gameMode == (int)Modes.findTheDifference)
                 {
                     // The find-the-difference copy of the marker is moved right by
                     // halfScreenWidth, so it lands on the matching spot in the second picture.
@@ -345,7 +345,7 @@ public partial class GameplayManager : MonoBehaviour
                     LevelControler.Instance.findTheDifferenceHintHolder.transform.GetChild(0).GetComponent<Animator>().Play("HintActive",0,0);
                 }
 
-                if (gameMode != 4)
+                if (gameMode != (int)Modes.anagram)
                 {
                     LevelControler.Instance.hintHolder.transform.GetChild(0).GetComponent<Animator>().Play("HintActive", 0, 0);
                 }
@@ -374,7 +374,7 @@ public partial class GameplayManager : MonoBehaviour
                 SoundManager.Instance.Play_HintClicked();
             }
            
-            else if (gameMode == 8)
+            else if (gameMode == (int)Modes.mosaicGame)
             {
                 
                 if (MosaicGameManager.gameStarted==true && LevelControler.Instance.mosaicGamePanelHolder.GetComponent<MosaicGameManager>().CheckIfAllElementsAreSet() == false)
@@ -391,7 +391,7 @@ public partial class GameplayManager : MonoBehaviour
                     LevelControler.Instance.mosaicGamePanelHolder.GetComponent<MosaicGameManager>().ShowHint();
                 }
             }
-            else if (gameMode == 9)
+            else if (gameMode == (int)Modes.memoryGame)
             {
                 // A memory-mode hint is only given while no coin animation is playing, pairs are
                 // still left, and fewer than two cards are face up. This keeps a hint from landing
@@ -412,7 +412,7 @@ public partial class GameplayManager : MonoBehaviour
         }
         else
         {
-            if (gameMode != 8 && gameMode != 9)
+            if (gameMode != (int)Modes.mosaicGame && gameMode != (int)Modes.memoryGame)
             {
                 if (hintedObjectIndex == -1)
                 {
@@ -420,7 +420,7 @@ public partial class GameplayManager : MonoBehaviour
                     hintedGameObject = currentHiddenObjects[hintedObjectIndex];
                 }
 
-                if (gameMode == 5)
+                if (gameMode == (int)Modes.flashlight)
                 {
                     flashLightHolder.transform.GetChild(0).GetComponent<FlashLightControler>().hintObjectPosition = currentHiddenObjects[hintedObjectIndex].transform.position;
                     flashLightHolder.transform.GetChild(0).GetComponent<FlashLightControler>().GoToHintObject();
@@ -433,16 +433,16 @@ public partial class GameplayManager : MonoBehaviour
                 LevelControler.Instance.hintButtonAnimator.transform.Find("HintButton").GetComponent<Button>().enabled = false;
                 StopCoroutine("PLayHintButtonAnimation");
 
-                if (gameMode != 4)
+                if (gameMode != (int)Modes.anagram)
                 {
                     SetObjectPositionToCanvasPosition(LevelControler.Instance.hintHolder, currentHiddenObjects[hintedObjectIndex].transform.FindChild("AnimationHolder/Pivot").transform.position);
                 }
-                if (gameMode == 7)
+                if (gameMode == (int)Modes.findTheDifference)
                 {
                     SetObjectPositionToCanvasPosition(LevelControler.Instance.findTheDifferenceHintHolder, currentHiddenObjects[hintedObjectIndex].transform.FindChild("AnimationHolder/Pivot").transform.position + new Vector3(halfScreenWidth, 0, 0));
                     LevelControler.Instance.findTheDifferenceHintHolder.transform.GetChild(0).GetComponent<Animator>().Play("HintActive", 0, 0);
                 }
-                if (gameMode != 4)
+                if (gameMode != (int)Modes.anagram)
                 {
                     LevelControler.Instance.hintHolder.transform.GetChild(0).GetComponent<Animator>().Play("HintActive", 0, 0);
                 }
@@ -470,7 +470,7 @@ public partial class GameplayManager : MonoBehaviour
                 SoundManager.Instance.Play_HintClicked();
                 
             }
-            else if (gameMode == 8)
+            else if (gameMode == (int)Modes.mosaicGame)
             {
                 if (MosaicGameManager.gameStarted == true && LevelControler.Instance.mosaicGamePanelHolder.GetComponent<MosaicGameManager>().CheckIfAllElementsAreSet() == false)
                 {
@@ -485,7 +485,7 @@ public partial class GameplayManager : MonoBehaviour
                 }
                
             }
-            else if(gameMode == 9)
+            else if(gameMode == (int)Modes.memoryGame)
             {
                 if (LevelControler.Instance.minusCoinsHolder.activeInHierarchy == false && cardGamePanelHolder.GetComponent<MemoryGameManager>().numberOfPairs > MemoryGameManager.hits && MemoryGameManager.clickedCards.Count < 2)
                 {

@@ -5,8 +5,8 @@
  * other. It then swaps in the next object from the remaining list and ends the round once nothing
  * is offered. A miss closes the bonus window, plays a pooled miss effect and counts rapid misses
  * toward a lockout coroutine. Update ignores taps until gameStarted is true and gamePaused is
- * false, so StartGame (or the tutorial) must run first; modes 8, 9 and 10 skip this tap handling,
- * and mode 7 splits the screen between two cameras.
+ * false, so StartGame (or the tutorial) must run first; mosaic, memory and story modes skip this
+ * tap handling, and find-the-difference mode splits the screen between two cameras.
  */
 using UnityEngine;
 using System.Collections;
@@ -54,13 +54,13 @@ public partial class GameplayManager : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Both branches reset the score and multiplier. Mode 8 also hands the round to
+	/// Both branches reset the score and multiplier. Mosaic mode also hands the round to
 	/// MosaicGameManager. When a tutorial object exists, gamePaused and gameStarted are not
 	/// touched here, so taps stay blocked until they are set elsewhere.
 	/// </summary>
 	void StartGame() {
 		
-		if(gameMode != 8) {
+		if(gameMode != (int)Modes.mosaicGame) {
 			if(tutorialObject != null) {
 				tutorialObject.GetComponent<TutorialManager>().ShowTutorial();
 			}
@@ -75,7 +75,7 @@ public partial class GameplayManager : MonoBehaviour {
 			}
 			
 			
-			if(!GlobalVariables.isAmazon && gameMode != 10) {
+			if(!GlobalVariables.isAmazon && gameMode != (int)Modes.storyMode) {
 				StartCoroutine("PLayHintButtonAnimation");
 			}
 			
@@ -86,13 +86,13 @@ public partial class GameplayManager : MonoBehaviour {
 			// already expired, so the first find scores base points and sets the multiplier to 2.
 			bonusTimerStartTime = Time.time - bonusTime - 2f;
 			
-			if(GlobalVariables.isAmazon && gameMode != 10) {
+			if(GlobalVariables.isAmazon && gameMode != (int)Modes.storyMode) {
 				StartCoroutine("PLayHintButtonAnimation");
 			}
 			
 		} 
 		
-		if(gameMode == 8) {
+		if(gameMode == (int)Modes.mosaicGame) {
 			if(tutorialObject != null) {
 				tutorialObject.GetComponent<TutorialManager>().ShowTutorial();
 			}
@@ -114,7 +114,7 @@ public partial class GameplayManager : MonoBehaviour {
 			
 			bonusTimerStartTime = Time.time - bonusTime - 2f;
 			
-			// In mode 8 with isAmazon, a timed hint fill starts from now instead of the hint
+			// In mosaic mode with isAmazon, a timed hint fill starts from now instead of the hint
 			// button animation.
 			if(GlobalVariables.isAmazon) {
 				hintFillStartTime = Time.time;
@@ -138,11 +138,11 @@ public partial class GameplayManager : MonoBehaviour {
 	/// <summary>
 	/// Returns the collider transform whose grandparent carries ObjectProperties, looking only at
 	/// the first two hits, or null. Every hit transform must have a parent and a grandparent. In
-	/// mode 6 pos is used as a world point directly and cam is not used.
+	/// scene-parts mode pos is used as a world point directly and cam is not used.
 	/// </summary>
 	Transform RaycastFunction2D(Vector3 pos, Camera cam) {
 		RaycastHit2D[] hits;
-		if(gameMode != 6)
+		if(gameMode != (int)Modes.sceneParts)
 			hits = Physics2D.RaycastAll(cam.ScreenToWorldPoint(pos), Vector2.zero);
 		else 
 			hits = Physics2D.RaycastAll(pos, Vector2.zero);
@@ -178,7 +178,7 @@ public partial class GameplayManager : MonoBehaviour {
 	
 	void Update() {
 		
-		if(gameMode != 8 && gameMode != 9 && gameMode != 10) { 
+		if(gameMode != (int)Modes.mosaicGame && gameMode != (int)Modes.memoryGame && gameMode != (int)Modes.storyMode) { 
 			if(Input.GetMouseButtonDown(0) && gameStarted == true && gamePaused == false && EventSystem.current.currentSelectedGameObject == null) {
 				isTap = true;
 				// Cancelling first restarts the 0.2 second window on every new press instead of
@@ -190,9 +190,9 @@ public partial class GameplayManager : MonoBehaviour {
 			if(Input.GetMouseButtonUp(0)  && isTap && gameStarted == true && gamePaused == false && EventSystem.current.currentSelectedGameObject == null && isZooming == false) {
 				Transform colliderHit;
 				
-				// In mode 7, taps on the left half of the screen use the main camera and taps on
+				// In find-the-difference mode, taps on the left half of the screen use the main camera and taps on
 				// the right half use the difference camera.
-				if(gameMode == 7) {
+				if(gameMode == (int)Modes.findTheDifference) {
 					if(Input.mousePosition.x <= Screen.width/2)
 						colliderHit = RaycastFunction2D(Input.mousePosition,Camera.main);
 					else 
@@ -206,10 +206,10 @@ public partial class GameplayManager : MonoBehaviour {
 					// Only objects in currentHiddenObjects count, so hitting a hidden object that
 					// is not yet offered is a miss.
 					if(currentHiddenObjects.Contains(colliderHit.transform.parent.parent.GetComponent<ObjectProperties>())) {
-						if(gameMode != 5) {
+						if(gameMode != (int)Modes.flashlight) {
 							ElementHitFunction(colliderHit);
 						} else {
-							// In mode 5 the object must also be inside the flashlight, otherwise
+							// In flashlight mode the object must also be inside the flashlight, otherwise
 							// the tap is a miss.
 							if(flashLightHolder.transform.GetChild(0).GetComponent<FlashLightControler>().objectsInsideFlashlight.Contains(colliderHit.transform.parent.parent.GetComponent<ObjectProperties>())) {
 								ElementHitFunction(colliderHit);
@@ -237,7 +237,7 @@ public partial class GameplayManager : MonoBehaviour {
 		// The C key scores the first offered object through the same path as a tap, using its
 		// AnimationHolder/ObjectSprite child.
 		if(Input.GetKeyDown(KeyCode.C)) {
-			if(gameMode == 0 || gameMode == 1 || gameMode == 2 || gameMode == 3 || gameMode == 4 || gameMode == 5 || gameMode == 7) {
+			if(gameMode == (int)Modes.regular || gameMode == (int)Modes.timeAttack || gameMode == (int)Modes.pictures || gameMode == (int)Modes.silhouettes || gameMode == (int)Modes.anagram || gameMode == (int)Modes.flashlight || gameMode == (int)Modes.findTheDifference) {
 				if(currentHiddenObjects.Count > 0) {
 					ElementHitFunction(currentHiddenObjects[0].transform.Find("AnimationHolder/ObjectSprite"));
 				}
@@ -307,8 +307,8 @@ public partial class GameplayManager : MonoBehaviour {
 			currentBonusPointsMultiplier = 2;
 		}
 		// When the found object is the hinted one, the hint is cleared and hintHolder is moved
-		// off-screen to -2200 with its animator reset; mode 4 keeps it.
-		if(hintedObjectIndex != -1 && hintedObjectIndex == tempIndex && gameMode != 4 ) 
+		// off-screen to -2200 with its animator reset; anagram mode keeps it.
+		if(hintedObjectIndex != -1 && hintedObjectIndex == tempIndex && gameMode != (int)Modes.anagram ) 
 		{
 			hintedObjectIndex = -1;
 			LevelControler.Instance.hintHolder.GetComponent<RectTransform>().anchoredPosition = new Vector3(-2200f,0f,0f);
@@ -317,11 +317,11 @@ public partial class GameplayManager : MonoBehaviour {
 		}
 		
 		// The next remaining object is enabled and appended before the found one is removed, so
-		// tempIndex still points at the found object when the interface refresh reads it. Mode 6
-		// enables the ScenePartImage child instead.
+		// tempIndex still points at the found object when the interface refresh reads it. Scene-parts
+		// mode enables the ScenePartImage child instead.
 		if(remainingHiddenObjectsList.Count > 0) 
 		{ 
-			if(gameMode != 6){
+			if(gameMode != (int)Modes.sceneParts){
 				remainingHiddenObjectsList[0].transform.FindChild("AnimationHolder/ObjectSprite").GetComponent<Collider2D>().enabled = true;
 				
 			} else {
@@ -350,11 +350,11 @@ public partial class GameplayManager : MonoBehaviour {
 		StopCoroutine("BonusProgresBarCoroutineAfterPause");
 		StartCoroutine("BonusProgresBarCoroutine");
 		
-		if(gameMode != 7) {
+		if(gameMode != (int)Modes.findTheDifference) {
 			colliderHit.transform.parent.GetComponent<Animator>().Play("ObjectClicked",0,0f);
 		}
 		
-		if(gameMode == 7) {
+		if(gameMode == (int)Modes.findTheDifference) {
 			LevelControler.Instance.findTheDifferenceText.text = ((hiddenObjectsNumber - currentHiddenObjects.Count).ToString() + " / " + hiddenObjectsNumber.ToString());
 		}
 		
@@ -418,14 +418,14 @@ public partial class GameplayManager : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Uses the first inactive hit effect in the pool. In mode 7, taps on the right half shift the
+	/// Uses the first inactive hit effect in the pool. In find-the-difference mode, taps on the right half shift the
 	/// effect by halfScreenWidth so it lands on the right-hand scene.
 	/// </summary>
 	public void ObjectHitAnimationPlay(Vector3 position,int pointsNumber) { 
 		for(int i = 0; i < LevelControler.Instance.hitGraphicsPool.Length ; i++) {
 			if(LevelControler.Instance.hitGraphicsPool[i].activeInHierarchy == false) {
 				LevelControler.Instance.hitGraphicsPool[i].SetActive(true);
-				if(gameMode != 7) {
+				if(gameMode != (int)Modes.findTheDifference) {
 					SetObjectPositionToCanvasPosition(LevelControler.Instance.hitGraphicsPool[i],position);
 				} else {
 					if(Input.mousePosition.x <= Screen.width/2)
@@ -438,18 +438,18 @@ public partial class GameplayManager : MonoBehaviour {
 					}
 				}
 				
-				if(gameMode != 9) {
+				if(gameMode != (int)Modes.memoryGame) {
 					LevelControler.Instance.hitGraphicsPool[i].GetComponent<ObjectHitHolderInterface>().SetXText("X " + currentBonusPointsMultiplier.ToString());
 				} else {
 					LevelControler.Instance.hitGraphicsPool[i].GetComponent<ObjectHitHolderInterface>().SetXText(string.Empty);
 				}
 				
-				// The text is built from basicPointsValue, times 3 in mode 9, and not from the
+				// The text is built from basicPointsValue, times 3 in memory mode, and not from the
 				// multiplied award. Thousands are separated by dots: 2,500,000 becomes
 				// "2.500.000 PTS" and 1,500 becomes "1.500 PTS".
 				string tempStr = string.Empty;
 				
-				if(gameMode != 9) {
+				if(gameMode != (int)Modes.memoryGame) {
 					if(basicPointsValue >= 1000000) {
 						tempStr  += ((basicPointsValue/1000000).ToString() + ".");
 						tempStr  += (((basicPointsValue%1000000)/1000).ToString("000") + "." + (basicPointsValue%1000).ToString("000") + " PTS");
@@ -471,11 +471,11 @@ public partial class GameplayManager : MonoBehaviour {
 				
 				LevelControler.Instance.hitGraphicsPool[i].GetComponent<ObjectHitHolderInterface>().SetPointsNumberText(tempStr);
 				
-				// Outside mode 7 the direction comes from the world position against x ±4 and y
-				// ±4.17; in mode 7 it comes from the tap's screen fractions 0.3, 0.5 and 0.7. The
+				// Outside find-the-difference mode the direction comes from the world position against x ±4 and y
+				// ±4.17; in that mode it comes from the tap's screen fractions 0.3, 0.5 and 0.7. The
 				// checks run in order, so the first match wins, and positions near the centre get
 				// the plain animation.
-				if(gameMode != 7) {
+				if(gameMode != (int)Modes.findTheDifference) {
 					if(position.x >= 4f && position.y >= 0f ||position.x >= 0f && position.y >= 4.17f) {
 						LevelControler.Instance.hitGraphicsPool[i].transform.GetChild(0).GetComponent<Animator>().Play("ObjectCorrectHitRightUp",0,0f);
 					} else if(position.x >= 4f && position.y <= 0f || position.x >= 0f && position.y <= -4.17f) {

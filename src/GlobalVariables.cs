@@ -169,7 +169,7 @@ public class GlobalVariables : MonoBehaviour {
 		totalPlayerStars = 0;
 		for (int i = 0; i < levelStars.Length; i++) {
 			for (int j = 0; j < levelStars[i].Count; j++) {
-				if (levelStars[i][j] > 0 && levelTypes[i][j] != 10) {
+				if (levelStars[i][j] > 0 && levelTypes[i][j] != (int)Modes.storyMode) {
 					totalPlayerStars += levelStars[i][j];
 				}
 			}

@@ -46,7 +46,7 @@ public class LevelSelectManager : MonoBehaviour {
 								LevelSelectControler.Instance.worldsScrollRectHolder.transform.Find("World"+(i+1)).GetComponent<WorldInterface>().unlockedThumbnailHolder.sprite = LevelSelectControler.Instance.ListaThumbnailovaZaLokacije[GlobalVariables.levelLocations[i][j]-1];
 								LevelSelectControler.Instance.worldsScrollRectHolder.transform.Find("World"+(i+1)).GetComponent<WorldInterface>().lockedThumbnailHolder.sprite = LevelSelectControler.Instance.ListaThumbnailovaZaLokacije[GlobalVariables.levelLocations[i][j]-1];
 							}
-						} else if (GlobalVariables.levelTypes[i][j] == 10) {
+						} else if (GlobalVariables.levelTypes[i][j] == (int)Modes.storyMode) {
 							currentLevelScrollRect.transform.Find("Level"+(j+1)).GetComponent<LevelInterface>().unlockedThumbnailHolder.sprite = LevelSelectControler.Instance.ListaThumbnailovaZaLokacije[Int32.Parse(GlobalVariables.storyLocations[storyLocationIndex])-1];
 							currentLevelScrollRect.transform.Find("Level"+(j+1)).GetComponent<LevelInterface>().lockedThumbnailHolder.sprite = LevelSelectControler.Instance.ListaThumbnailovaZaLokacije[Int32.Parse(GlobalVariables.storyLocations[storyLocationIndex])-1];
 							if (j == 0) {
@@ -397,7 +397,7 @@ public class LevelSelectManager : MonoBehaviour {
 
 	/// <summary>
 	/// Rebuilds every world and level card from levelStars, levelPoints and the difficulty tables.
-	/// Story levels (type 10) show no stars and are left out of star totals.
+	/// Story levels show no stars and are left out of star totals.
 	/// </summary>
 	public void SetWorldAndLevelsParameters() {
 		for (int i = 0; i < LevelSelectControler.Instance.worldsScrollRectHolder.transform.childCount; i++) {
@@ -407,7 +407,7 @@ public class LevelSelectManager : MonoBehaviour {
 				if (GlobalVariables.levelStars[i][j-1] >= 0) {
 					
 					// Story levels count toward neither the world's stars nor its maximum.
-					if (GlobalVariables.levelTypes[i][j-1] != 10) {
+					if (GlobalVariables.levelTypes[i][j-1] != (int)Modes.storyMode) {
 						worldStars += GlobalVariables.levelStars[i][j-1];
 					}
 
@@ -681,13 +681,13 @@ public class LevelSelectManager : MonoBehaviour {
 					// A fully starred story level also loses its play button.
 					if (GlobalVariables.levelStars[i][j-1] == 5) {
 						LevelSelectControler.Instance.levelsScrollRectsHolder.transform.FindChild("World"+(i+1)+"ScrollRect/ScrollObjectHolder/Level"+j).GetComponent<LevelInterface>().pointsToNextStarHolder.SetActive(false);
-						if (GlobalVariables.levelTypes[i][j-1] == 10) {
+						if (GlobalVariables.levelTypes[i][j-1] == (int)Modes.storyMode) {
 							LevelSelectControler.Instance.levelsScrollRectsHolder.transform.FindChild("World"+(i+1)+"ScrollRect/ScrollObjectHolder/Level"+j).GetComponent<LevelInterface>().playButtonGameObject.SetActive(false);
 						}
 					} else {
 						LevelSelectControler.Instance.levelsScrollRectsHolder.transform.FindChild("World"+(i+1)+"ScrollRect/ScrollObjectHolder/Level"+j).GetComponent<LevelInterface>().remainingPointsToNextStarNumberText.text = pointsToNextStar.ToString();
 					}
-					if (GlobalVariables.levelTypes[i][j-1] == 10) {
+					if (GlobalVariables.levelTypes[i][j-1] == (int)Modes.storyMode) {
 						LevelSelectControler.Instance.levelsScrollRectsHolder.transform.FindChild("World"+(i+1)+"ScrollRect/ScrollObjectHolder/Level"+j).GetComponent<LevelInterface>().numberOfColledtedStarsHolder.SetActive(false);
 						LevelSelectControler.Instance.levelsScrollRectsHolder.transform.FindChild("World"+(i+1)+"ScrollRect/ScrollObjectHolder/Level"+j).GetComponent<LevelInterface>().starsObjectsHolder.SetActive(false);
 						LevelSelectControler.Instance.levelsScrollRectsHolder.transform.FindChild("World"+(i+1)+"ScrollRect/ScrollObjectHolder/Level"+j).GetComponent<LevelInterface>().pointsToNextStarHolder.SetActive(false);
@@ -703,7 +703,7 @@ public class LevelSelectManager : MonoBehaviour {
 			if (GlobalVariables.levelStars[i][0] >= 0) {
 				int levelsWithoutStory = 0;
 				for (int z = 0; z < GlobalVariables.levelTypes[i].Count; z++) {
-					if (GlobalVariables.levelTypes[i][z] != 10) {
+					if (GlobalVariables.levelTypes[i][z] != (int)Modes.storyMode) {
 						levelsWithoutStory += 1;
 					}
 				}
@@ -1434,7 +1434,7 @@ public class LevelSelectManager : MonoBehaviour {
 		totalPlayerStars = 0;
 		for (int i = 0; i < GlobalVariables.levelStars.Length; i++) {
 			for (int j = 0; j < GlobalVariables.levelStars[i].Count; j++) {
-				if (GlobalVariables.levelStars[i][j] > 0 && GlobalVariables.levelTypes[i][j] != 10) {
+				if (GlobalVariables.levelStars[i][j] > 0 && GlobalVariables.levelTypes[i][j] != (int)Modes.storyMode) {
 					totalPlayerStars += GlobalVariables.levelStars[i][j];
 				}
 			}
@@ -1507,7 +1507,7 @@ public class LevelSelectManager : MonoBehaviour {
 		// The world list is reset to world 0 through the same guarded swap used for world taps.
 		StartCoroutine(RefreshLevelsCoroutine(LevelSelectControler.Instance.levelsScrollRectsHolder.transform.GetChild(selectedWorld+1).gameObject));
 		// Setting Story Level
-		if (GlobalVariables.levelTypes[0][0] == 10) {
+		if (GlobalVariables.levelTypes[0][0] == (int)Modes.storyMode) {
 			LevelSelectControler.Instance.levelsScrollRectsHolder.transform.FindChild("World"+1.ToString()+"ScrollRect/ScrollObjectHolder/Level"+1.ToString()).GetComponent<LevelInterface>().playButtonGameObject.SetActive(true);
 		}
 		// The star fills on the first level are cleared by hand, because

@@ -267,8 +267,8 @@ public class MemoryGameManager : MonoBehaviour {
 		hintCards = new List<CardScript> ();
 		clickedCards.Clear ();
 
-		// Only game mode 9 starts the card game on its own here.
-		if (GlobalVariables.gameMode == 9) {
+		// Only memory mode starts the card game on its own here.
+		if (GlobalVariables.gameMode == (int)Modes.memoryGame) {
 			StartGame ();
 		}
 	}
