@@ -63,7 +63,7 @@ public partial class GameplayManager : MonoBehaviour {
 		if(!GlobalVariables.isAmazon) {
 			// The rewarded-video check is skipped entirely when isAmazon is set; only the click
 			// sound plays there.
-			ZenvirixCMS.Instance.IsVideoRewardAvailable (int.Parse("6"));
+			ZenvirixCMS.Instance.IsVideoRewardAvailable (6);
 		}
 		SoundManager.Instance.Play_ButtonClick ();
 	}

@@ -25,15 +25,15 @@ public partial class GameplayManager : MonoBehaviour {
 	/// 14.22, none of them whole, while 9 gives 16.00, so the result is (16, 9).
 	/// </summary>
 	public static Vector2 GetAspectRatio(int x,int y) {
-		float aspectRatio = (float)x/(float)y;
+		float aspectRatio = (float)x/y;
 		int divideBy = 0;
 		while(true) {
 			divideBy++;
-			if(System.Math.Round((aspectRatio)*divideBy,2) == Mathf.RoundToInt(aspectRatio*divideBy)) {
+			if(System.Math.Round(aspectRatio*divideBy,2) == Mathf.RoundToInt(aspectRatio*divideBy)) {
 				break;
 			}
 		}
-		return new Vector2((float)System.Math.Round((aspectRatio)*(float)divideBy,2),(float)divideBy);
+		return new Vector2((float)System.Math.Round(aspectRatio*divideBy,2),divideBy);
 	}
 	
 	/// <summary>

@@ -118,10 +118,9 @@ public partial class GameplayManager : MonoBehaviour
                 Destroy(flashLightHolder);
                 Destroy(findTheDifferenceCamera);
                 Destroy(LevelControler.Instance.findTheDifferenceFrameHolder);
-                // The cast applies to timeAttackModeTime before the division, so the minutes come
-                // from integer division: with 150 the timer gets 2 minutes and 150 % 60 = 30
-                // seconds.
-                LevelControler.Instance.timeAttackTimerHolder.minutes = (int)timeAttackModeTime / 60;
+                // The minutes come from integer division: with 150 the timer gets 2 minutes and
+                // 150 % 60 = 30 seconds.
+                LevelControler.Instance.timeAttackTimerHolder.minutes = timeAttackModeTime / 60;
                 LevelControler.Instance.timeAttackTimerHolder.seconds = timeAttackModeTime % 60;
                 Destroy(LevelControler.Instance.mosaicGamePanelHolder.transform.parent.gameObject);
                 Destroy(cardGamePanelHolder);
@@ -463,9 +462,9 @@ public partial class GameplayManager : MonoBehaviour
         if (GlobalVariables.gameMode != (int)Modes.timeAttack && GlobalVariables.gameMode != (int)Modes.memoryGame && GlobalVariables.gameMode != (int)Modes.mosaicGame
             && GlobalVariables.gameMode != (int)Modes.storyMode)
         {
-            // dd first counts objects added to remainingHiddenObjectsList and is later reset to
+            // objectCount first counts objects added to remainingHiddenObjectsList and is later reset to
             // count the rows created.
-            int dd = 0;
+            int objectCount = 0;
 
             // The carry-over of the last two objects applies only to regular, anagram, flashlight
             // and scene-parts modes; the other three clear the stored pair so a new one is written
@@ -474,7 +473,7 @@ public partial class GameplayManager : MonoBehaviour
             {
                 // On a replay of the same world and level, the two objects named in
                 // lastTwoObjects, stored as "nameA,nameB", are added first. The stored pair is
-                // cleared only after both are found; if just one matches, dd stays at 1, the pair
+                // cleared only after both are found; if just one matches, objectCount stays at 1, the pair
                 // stays stored and is not replaced below.
                 if (GlobalVariables.lastPlayedWorld == GlobalVariables.selectedWorld && GlobalVariables.lastPlayedLevel == GlobalVariables.selectedLevel
                     && GlobalVariables.lastTwoObjects != string.Empty)
@@ -488,8 +487,8 @@ public partial class GameplayManager : MonoBehaviour
                             hiddenObjectsHolder.transform.GetChild(j).GetComponent<ObjectProperties>().objectName == lastObjects[1])
                         {
                             remainingHiddenObjectsList.Add(hiddenObjectsHolder.transform.GetChild(j).GetComponent<ObjectProperties>());
-                            dd++;
-                            if (dd == 2)
+                            objectCount++;
+                            if (objectCount == 2)
                             {
                                 GlobalVariables.lastTwoObjects = string.Empty;
                                 break;
@@ -511,13 +510,13 @@ public partial class GameplayManager : MonoBehaviour
                     // the list; Contains rejects repeats, so the loop ends only when the holder
                     // has at least that many children. The carried-over pair counts toward the
                     // total: with 8 wanted and 2 carried over, 6 more are drawn.
-                    while (dd < hiddenObjectsNumber)
+                    while (objectCount < hiddenObjectsNumber)
                     {
                         int j = UnityEngine.Random.Range(0, hiddenObjectsHolder.transform.childCount);
                         if (!remainingHiddenObjectsList.Contains(hiddenObjectsHolder.transform.GetChild(j).GetComponent<ObjectProperties>()))
                         {
                             remainingHiddenObjectsList.Add(hiddenObjectsHolder.transform.GetChild(j).GetComponent<ObjectProperties>());
-                            dd++;
+                            objectCount++;
                         }
                     }
                 }
@@ -536,13 +535,13 @@ public partial class GameplayManager : MonoBehaviour
                                 listOfObjectsWithSprites.Add(hiddenObjectsHolder.transform.GetChild(j).GetComponent<ObjectProperties>());
                             }
                         }
-                        while (dd < hiddenObjectsNumber)
+                        while (objectCount < hiddenObjectsNumber)
                         {
                             int j = UnityEngine.Random.Range(0, listOfObjectsWithSprites.Count);
                             if (!remainingHiddenObjectsList.Contains(listOfObjectsWithSprites[j]))
                             {
                                 remainingHiddenObjectsList.Add(listOfObjectsWithSprites[j]);
-                                dd++;
+                                objectCount++;
                             }
                         }
                     }
@@ -558,13 +557,13 @@ public partial class GameplayManager : MonoBehaviour
                                 listOfObjectsWithSprites.Add(hiddenObjectsHolder.transform.GetChild(j).GetComponent<ObjectProperties>());
                             }
                         }
-                        while (dd < hiddenObjectsNumber)
+                        while (objectCount < hiddenObjectsNumber)
                         {
                             int j = UnityEngine.Random.Range(0, listOfObjectsWithSprites.Count);
                             if (!remainingHiddenObjectsList.Contains(listOfObjectsWithSprites[j]))
                             {
                                 remainingHiddenObjectsList.Add(listOfObjectsWithSprites[j]);
-                                dd++;
+                                objectCount++;
                             }
                         }
                     }
@@ -584,13 +583,13 @@ public partial class GameplayManager : MonoBehaviour
                         goodObjectsList.Add(hiddenObjectsHolder.transform.GetChild(j).GetComponent<ObjectProperties>());
                     }
                 }
-                while (dd < hiddenObjectsNumber)
+                while (objectCount < hiddenObjectsNumber)
                 {
                     int j = UnityEngine.Random.Range(0, goodObjectsList.Count);
                     if (!remainingHiddenObjectsList.Contains(goodObjectsList[j]))
                     {
                         remainingHiddenObjectsList.Add(goodObjectsList[j]);
-                        dd++;
+                        objectCount++;
                     }
                 }
             }
@@ -612,14 +611,14 @@ public partial class GameplayManager : MonoBehaviour
                 GlobalVariables.lastTwoObjects = remainingHiddenObjectsList[0].objectName + "," + remainingHiddenObjectsList[1].objectName;
             }
 
-            dd = 0;
+            objectCount = 0;
             if (gameMode != (int)Modes.findTheDifference)
             {
                 // Rows are created until numberOfOfferedObjectsForSearching is reached, and the
                 // break below caps them at hiddenObjectsNumber: offering 5 of 8 builds 5 rows and
                 // leaves 3 candidates waiting, while offering 5 of 3 builds 3 rows and empties the
                 // list.
-                while (dd < numberOfOfferedObjectsForSearching)
+                while (objectCount < numberOfOfferedObjectsForSearching)
                 {
                     // Each row takes a random remaining candidate, so the row order is random
                     // apart from the shuffle.
@@ -722,9 +721,9 @@ public partial class GameplayManager : MonoBehaviour
                             break;
                     }
 
-                    dd++;
+                    objectCount++;
                     // The cap is hiddenObjectsNumber, not the size of the remaining list.
-                    if (dd == hiddenObjectsNumber)
+                    if (objectCount == hiddenObjectsNumber)
                     {
                         break;
                     }

@@ -435,7 +435,7 @@ public class LevelSelectManager : MonoBehaviour {
 							// (150-100)/(200-100) = 0.5. Image.fillAmount clamps to 0..1, so the
 							// >= 1 test marks a fully earned star white.
 							Image star1 = LevelSelectControler.Instance.levelsScrollRectsHolder.transform.FindChild("World"+(i+1)+"ScrollRect/ScrollObjectHolder/Level"+j).GetComponent<LevelInterface>().star1FillImage;
-							star1.fillAmount = (float)GlobalVariables.levelPoints[i][j-1] / (float)GlobalVariables.starValuesLevel1[0];
+							star1.fillAmount = (float)GlobalVariables.levelPoints[i][j-1] / GlobalVariables.starValuesLevel1[0];
 							if (star1.fillAmount >= 1) {
 								star1.color = Color.white;
 							} 
@@ -486,7 +486,7 @@ public class LevelSelectManager : MonoBehaviour {
 						// 1 Star
 						if (GlobalVariables.levelStars[i][j-1] > -1) {
 							Image star1 = LevelSelectControler.Instance.levelsScrollRectsHolder.transform.FindChild("World"+(i+1)+"ScrollRect/ScrollObjectHolder/Level"+j).GetComponent<LevelInterface>().star1FillImage;
-							star1.fillAmount = (float)GlobalVariables.levelPoints[i][j-1] / (float)GlobalVariables.starValuesLevel2[0];
+							star1.fillAmount = (float)GlobalVariables.levelPoints[i][j-1] / GlobalVariables.starValuesLevel2[0];
 							if (star1.fillAmount >= 1) {
 								star1.color = Color.white;
 							}
@@ -535,7 +535,7 @@ public class LevelSelectManager : MonoBehaviour {
 						// 1 Star
 						if (GlobalVariables.levelStars[i][j-1] > -1) {
 							Image star1 = LevelSelectControler.Instance.levelsScrollRectsHolder.transform.FindChild("World"+(i+1)+"ScrollRect/ScrollObjectHolder/Level"+j).GetComponent<LevelInterface>().star1FillImage;
-							star1.fillAmount = (float)GlobalVariables.levelPoints[i][j-1] / (float)GlobalVariables.starValuesLevel3[0];
+							star1.fillAmount = (float)GlobalVariables.levelPoints[i][j-1] / GlobalVariables.starValuesLevel3[0];
 							if (star1.fillAmount >= 1) {
 								star1.color = Color.white;
 							}
@@ -584,7 +584,7 @@ public class LevelSelectManager : MonoBehaviour {
 						// 1 Star
 						if (GlobalVariables.levelStars[i][j-1] > -1) {
 							Image star1 = LevelSelectControler.Instance.levelsScrollRectsHolder.transform.FindChild("World"+(i+1)+"ScrollRect/ScrollObjectHolder/Level"+j).GetComponent<LevelInterface>().star1FillImage;
-							star1.fillAmount = (float)GlobalVariables.levelPoints[i][j-1] / (float)GlobalVariables.starValuesLevel4[0];
+							star1.fillAmount = (float)GlobalVariables.levelPoints[i][j-1] / GlobalVariables.starValuesLevel4[0];
 							if (star1.fillAmount >= 1) {
 								star1.color = Color.white;
 							}
@@ -633,7 +633,7 @@ public class LevelSelectManager : MonoBehaviour {
 						// 1 Star
 						if (GlobalVariables.levelStars[i][j-1] > -1) {
 							Image star1 = LevelSelectControler.Instance.levelsScrollRectsHolder.transform.FindChild("World"+(i+1)+"ScrollRect/ScrollObjectHolder/Level"+j).GetComponent<LevelInterface>().star1FillImage;
-							star1.fillAmount = (float)GlobalVariables.levelPoints[i][j-1] / (float)GlobalVariables.starValuesLevel5[0];
+							star1.fillAmount = (float)GlobalVariables.levelPoints[i][j-1] / GlobalVariables.starValuesLevel5[0];
 							if (star1.fillAmount >= 1) {
 								star1.color = Color.white;
 							}
@@ -897,7 +897,7 @@ public class LevelSelectManager : MonoBehaviour {
 	public void WatchVideoAd() {
 		if (!GlobalVariables.isAmazon) {
 			// Check If Internet Is On If Yes Call Video Ad
-			ZenvirixCMS.Instance.IsVideoRewardAvailable((int.Parse("6")));
+			ZenvirixCMS.Instance.IsVideoRewardAvailable(6);
 		}
 		SoundManager.Instance.Play_ButtonClick();
 	}

@@ -68,14 +68,14 @@ public class MemoryGameManager : MonoBehaviour {
 		switch (difficulty) {
 		case 0:
 			r = Random.Range (0, easyConfigs.Length);
-			configObject = Instantiate (easyConfigs [r], Vector2.zero, easyConfigs [r].transform.rotation) as GameObject;
+			configObject = Instantiate (easyConfigs [r], Vector2.zero, easyConfigs [r].transform.rotation);
 			configObject.transform.position = Vector3.zero;
 			configObject.transform.localScale = Vector3.one;
 			numberOfPairs = 5;
 			break;
 		case 1:
 			r = Random.Range (0, mediumConfigs.Length);
-			configObject = Instantiate (mediumConfigs [r], Vector2.zero, mediumConfigs [r].transform.rotation) as GameObject;
+			configObject = Instantiate (mediumConfigs [r], Vector2.zero, mediumConfigs [r].transform.rotation);
 			configObject.transform.position = Vector3.zero;
 			configObject.transform.localScale = Vector3.one;
 			numberOfPairs = 8;

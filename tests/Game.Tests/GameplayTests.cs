@@ -6,7 +6,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// The gameplay scene (issue 5): each hidden-object level type, the tutorial, taps, pause, hints,
+/// The gameplay scene: each hidden-object level type, the tutorial, taps, pause, hints,
 /// zoom, the level's end and the scene's buttons, played from the level-select screen.
 /// </summary>
 public class GameplayTests : GameTest {

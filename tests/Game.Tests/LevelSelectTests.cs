@@ -6,7 +6,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// The level-select scene (issue 4), played through the host: each job first, then the rules it
+/// The level-select scene, played through the host: each job first, then the rules it
 /// rests on.
 /// </summary>
 public class LevelSelectTests : GameTest {
